@@ -1,0 +1,62 @@
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using Cyrofen.Painter.Framework;
+using Cyrofen.Painter.Framework.Win.Assembly;
+using Cyrofen.Painter.Framework.Win.Unmanaged;
+
+namespace Cyrofen.Painter.Framework.Win.Managed
+{
+	public class MaskedEdit : NativeObjectBase, IMaskedEditBridge
+	{
+		public unsafe MaskedEdit(Cyrofen.Painter.Framework.Win.Unmanaged.MaskedEdit* pUnmanagedObject) : base((void*)pUnmanagedObject)
+		{
+		}
+
+		public void onBridgeShutDown()
+		{
+			Cyrofen.Painter.Framework.Win.Assembly.MaskedEdit maskedEdit = this.mrefManagedObject;
+			if (maskedEdit != null)
+			{
+				maskedEdit.onBridgeShutDown();
+			}
+		}
+
+		public void Focus()
+		{
+			((UIElement)this.mrefManagedObject).Focus();
+		}
+
+		public void Select(int start, int length)
+		{
+			((TextBox)this.mrefManagedObject).Select(start, length);
+		}
+
+		public void ScrollToHome()
+		{
+			((TextBoxBase)this.mrefManagedObject).ScrollToHome();
+		}
+
+		public void ScrollToEnd()
+		{
+			((TextBoxBase)this.mrefManagedObject).ScrollToEnd();
+		}
+
+		public virtual unsafe bool IsLive
+		{
+			[return: MarshalAs(UnmanagedType.U1)]
+			get
+			{
+				return NativeMethods.IsAlive((Cyrofen.Painter.Framework.MaskedEdit*)this.mpUnmanagedObject);
+			}
+		}
+
+		[HandleProcessCorruptedStateExceptions]
+		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool bManagedDispose)
+		{
+			base.Dispose(bManagedDispose);
+		}
+	}
+}

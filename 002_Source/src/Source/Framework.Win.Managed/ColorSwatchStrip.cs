@@ -1,0 +1,32 @@
+using System.Runtime.InteropServices;
+using System.Runtime.ExceptionServices;
+using Cyrofen.Painter.Interop.Win32;
+using Cyrofen.Painter.Framework.Win.Unmanaged;
+using Cyrofen.Painter.Framework.Win.Assembly;
+using System.Security.Permissions;
+
+
+namespace Cyrofen.Painter.Framework.Win.Managed
+{
+    public class ColorSwatchStrip : NativeWrapperBase, IColorSwatchStripBridge
+    {
+       	public unsafe ColorSwatchStrip( Cyrofen.Painter.Framework.Win.Unmanaged.ColorSwatchStrip* pUnmanagedObject ) : base( pUnmanagedObject ) { }
+
+        [HandleProcessCorruptedStateExceptions]
+		protected override void Dispose( [MarshalAs( UnmanagedType.U1 )]bool A_0 )
+		{
+			if ( A_0 )
+			{
+				try
+				{
+				}
+				finally
+				{
+					base.Dispose(true);
+				}
+			    return;
+			}
+			base.Dispose(false);
+		}
+    }
+}

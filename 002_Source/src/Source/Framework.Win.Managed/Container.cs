@@ -1,0 +1,30 @@
+using System.Runtime.InteropServices;
+using Cyrofen.Painter.Framework.Win.Assembly;
+using System.Runtime.ExceptionServices;
+
+namespace Cyrofen.Painter.Framework.Win.Managed
+{
+    public class Container : NativeContainerBase
+    {
+        public unsafe Container( Cyrofen.Painter.Framework.Win.Unmanaged.Container* pUnmanagedObject )
+            : base( pUnmanagedObject )
+        { }
+
+        [HandleProcessCorruptedStateExceptions]
+        protected override void Dispose( [MarshalAs( UnmanagedType.U1 )]bool A_0 )
+        {
+            if ( A_0 )
+            {
+                try
+                {
+                }               
+                finally
+                {
+                    base.Dispose( true );
+                }
+                return;
+            }
+            base.Dispose( false );
+        }
+    }
+}
