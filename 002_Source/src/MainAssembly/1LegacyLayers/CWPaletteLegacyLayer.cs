@@ -6,9 +6,9 @@ using Cyrofen.Painter.Framework.Win.Assembly;
 
 namespace Cyrofen.Painter.Framework.Win.Managed
 {
-	unsafe public class PaletteControl : ManagedControlBase2, IChildControlHost, ICommonPalette
+	unsafe public class DockPalette : NativePaletteBase, IChildControlHost, ICommonPalette
 	{
-		public PaletteControl(Cyrofen.Painter.Framework.Win.Unmanaged.Palette* pUnmanagedObject)
+		public DockPalette(Cyrofen.Painter.Framework.Win.Unmanaged.Palette* pUnmanagedObject)
 		: base(pUnmanagedObject)
 		{
 		}

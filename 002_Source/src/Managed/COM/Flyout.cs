@@ -2,9 +2,9 @@ using System.Runtime.ExceptionServices;
 
 namespace Cyrofen.Painter.Framework.Win.Managed {
 	public class Flyout : 
-		NativeObjectWrapper {
+		ManagedControlBase {
 		public unsafe Flyout(Unmanaged.Flyout* pUnmanagedObject)
-			: base((Unmanaged.Container*) pUnmanagedObject) {
+			: base((Unmanaged.Control*) pUnmanagedObject) {
 		}
 
 		[HandleProcessCorruptedStateExceptions]

@@ -8,9 +8,9 @@ using System.Security.Permissions;
 
 namespace Cyrofen.Painter.Framework.Win.Managed
 {
-    public class ColorSwatchStrip : NativeWrapperBase, IColorSwatchStripBridge
+    public class ColorSwatchStrip : ManagedControlBase, IColorSwatchStripBridge
     {
-       	public unsafe ColorSwatchStrip( Cyrofen.Painter.Framework.Win.Unmanaged.ColorSwatchStrip* pUnmanagedObject ) : base( pUnmanagedObject ) { }
+       	public unsafe ColorSwatchStrip( Cyrofen.Painter.Framework.Win.Unmanaged.ColorSwatchStrip* pUnmanagedObject ) : base( (Unmanaged.Control*) pUnmanagedObject ) { }
 
         [HandleProcessCorruptedStateExceptions]
 		protected override void Dispose( [MarshalAs( UnmanagedType.U1 )]bool A_0 )

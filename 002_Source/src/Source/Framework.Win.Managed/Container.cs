@@ -4,10 +4,10 @@ using System.Runtime.ExceptionServices;
 
 namespace Cyrofen.Painter.Framework.Win.Managed
 {
-    public class Container : NativeContainerBase
+    public class Container : ManagedControlBase
     {
         public unsafe Container( Cyrofen.Painter.Framework.Win.Unmanaged.Container* pUnmanagedObject )
-            : base( pUnmanagedObject )
+            : base( (Unmanaged.Control*) pUnmanagedObject )
         { }
 
         [HandleProcessCorruptedStateExceptions]

@@ -5,10 +5,10 @@ using Cyrofen.Painter.Framework.Win.Unmanaged;
 
 namespace Cyrofen.Painter.Framework.Win.Managed;
 
-public class Divider : NativeDividerBase, IDividerBridge
+public class Divider : ManagedControlBase, IDividerBridge
 {
     public unsafe Divider(Cyrofen.Painter.Framework.Win.Unmanaged.Divider* pUnmanagedObject)
-        : base(pUnmanagedObject)
+        : base((Unmanaged.Control*) pUnmanagedObject)
     {
     }
 

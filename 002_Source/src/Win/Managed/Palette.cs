@@ -6,9 +6,9 @@ using System.Windows.Media;
 
 namespace Cyrofen.Painter.Framework.Win.Managed;
 
-public class ManagedPalette : NativePaletteBase, IChildControlHost, ICommonPalette
+public class Palette : NativePaletteBase, IChildControlHost, ICommonPalette
 {
-    public unsafe ManagedPalette(Cyrofen.Painter.Framework.Win.Unmanaged.Palette* pUnmanagedObject)
+    public unsafe Palette(Cyrofen.Painter.Framework.Win.Unmanaged.Palette* pUnmanagedObject)
         : base(pUnmanagedObject)
     {
     }

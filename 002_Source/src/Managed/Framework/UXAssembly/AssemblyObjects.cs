@@ -20,7 +20,7 @@ namespace Cyrofen.Painter.Framework.Win.Managed
         #region IFrameworkObjectBridge Members
         public virtual event PropertyChangedEventHandler PropertyChanged = delegate { };
         protected string _tooltipStrCached = null;
-        protected Object _tooltipInflated = null;
+        protected object _tooltipInflated = null;
         protected unsafe pwmu.StaticImage* mpUnmanagedObject = null;
         protected pwma.StaticImage mrefManagedObject = null;
 
@@ -87,9 +87,9 @@ namespace Cyrofen.Painter.Framework.Win.Managed
             set { OnPropertyChanged("Caption"); }
         }
 
-        protected Object decodeTooltip(string tooltipStr)
+        protected object decodeTooltip(string tooltipStr)
         {
-            Object tooltip = null;
+            object tooltip = null;
 
             string prefix = "ExtendedTooltipStyle:";
             if (tooltipStr.StartsWith(prefix))
@@ -123,7 +123,7 @@ namespace Cyrofen.Painter.Framework.Win.Managed
 
             return tooltip;
         }
-        public virtual Object ToolTip
+        public virtual object ToolTip
         {
             set { OnPropertyChanged("ToolTip"); }
         }
@@ -271,7 +271,7 @@ namespace Cyrofen.Painter.Framework.Win.Managed
         {
             try
             {
-                ((Selector)mrefManagedObject).SelectionChanged += OnTabItemSelectionChanged;
+                ((System.Windows.Controls.Primitives.Selector)mrefManagedObject).SelectionChanged += OnTabItemSelectionChanged;
             }
             catch
             {

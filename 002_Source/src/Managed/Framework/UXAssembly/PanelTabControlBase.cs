@@ -15,7 +15,7 @@ namespace Cyrofen.Painter.Framework.Win.Managed
     {
         public virtual event PropertyChangedEventHandler PropertyChanged = delegate { };
         protected string _tooltipStrCached = null;
-        protected Object _tooltipInflated = null;
+        protected object _tooltipInflated = null;
         protected unsafe pwmu.TabGroupControl* mpUnmanagedObject = null;
         protected pwma.CustomControls.PanelTabControl mrefManagedObject = null;
         public unsafe PanelTabControlBase(pwmu.TabGroupControl* pUnmanagedFrameworkObject)
@@ -81,9 +81,9 @@ namespace Cyrofen.Painter.Framework.Win.Managed
                 this.OnPropertyChanged("Caption");
             }
         }
-        protected Object decodeTooltip(string tooltipStr)
+        protected object decodeTooltip(string tooltipStr)
         {
-            Object tooltip = null;
+            object tooltip = null;
 
             string prefix = "ExtendedTooltipStyle:";
             if (tooltipStr.StartsWith(prefix))
@@ -117,7 +117,7 @@ namespace Cyrofen.Painter.Framework.Win.Managed
 
             return tooltip;
         }
-        public virtual Object ToolTip
+        public virtual object ToolTip
         {
             set
             {

@@ -16,7 +16,7 @@ namespace Cyrofen.Painter.Framework.Win.Managed
     {
         public virtual event PropertyChangedEventHandler PropertyChanged = delegate { };
         protected string _tooltipStrCached = null;
-        protected Object _tooltipInflated = null;
+        protected object _tooltipInflated = null;
         protected unsafe pwmu.Slider* mpUnmanagedObject = null;
         protected pwma.Slider mrefManagedObject = null;
         public unsafe SliderBase(pwmu.Slider* pUnmanagedFrameworkObject)
@@ -82,9 +82,9 @@ namespace Cyrofen.Painter.Framework.Win.Managed
                 this.OnPropertyChanged("Caption");
             }
         }
-        protected Object decodeTooltip(string tooltipStr)
+        protected object decodeTooltip(string tooltipStr)
         {
-            Object tooltip = null;
+            object tooltip = null;
 
             string prefix = "ExtendedTooltipStyle:";
             if (tooltipStr.StartsWith(prefix))
@@ -118,7 +118,7 @@ namespace Cyrofen.Painter.Framework.Win.Managed
 
             return tooltip;
         }
-        public virtual Object ToolTip
+        public virtual object ToolTip
         {
             set 
             {
