@@ -12,6 +12,35 @@ using WinAssembly = Cyrofen.Painter.Framework.Win.Assembly;
 
 internal partial class Module1
 {
+    [SecuritySafeCritical]
+    static unsafe Module1()
+    {
+        b.LanguageSupport languageSupport;
+        CreateNativeHandle(&languageSupport);
+        try
+        {
+            LoadNativeModule(&languageSupport);
+        }
+        finally
+        {
+            FreeNativeHandle(&languageSupport);
+        }
+    }
+
+    [SecurityCritical]
+    internal static unsafe void khv(b.LanguageSupport* e)
+    {
+        InitializeDefaultAppDomain(e);
+        SetHandleTarget((HandleBlock*)e, "The C++ module failed to load during process initialization.\n");
+        _initatexit_m();
+        RegisterAtExitTidy();
+        SetHandleTarget((HandleBlock*)e, "The C++ module failed to load during appdomain initialization.\n");
+        _initatexit_app_domain();
+        RegisterUnloadEvents(e);
+        ProgressIndex = 1;
+        fwn = true;
+    }
+
     internal static unsafe Managed.ObjectContainer* WrapPressureCurve(Unmanaged.PressureCurve* inpBridge)
     {
         Managed.ObjectContainer* ret = (Managed.ObjectContainer*)@new(8UL);

@@ -1,0 +1,80 @@
+using System;
+using System.Threading;
+using Cyrofen.Painter.Framework.Win.Managed;
+using NativeLayouts;
+using Xunit;
+
+namespace UXInterface64.Tests
+{
+    public unsafe class ModuleTests
+    {
+        [Fact]
+        public void UnloadRunsTheExitCallbacksOnce()
+        {
+            Assert.True(Module1.IsStartupComplete());
+
+            Module1.fxb = NewFacetNode();
+            b.ModuleUninitializer._ModuleUninitializer.SingletonDomainUnload(null, EventArgs.Empty);
+            Assert.True(Module1.fxb == null);
+            Assert.True(Module1.fxd == null);
+            Assert.True(Module1.__onexitbegin_app_domain == null);
+
+            _Fac_node* node = NewFacetNode();
+            Module1.fxb = node;
+            Module1.OnDomainUnload(null, EventArgs.Empty);
+            Assert.True(Module1.fxb == node);
+            Module1.fxb = null;
+            Module1.delete(node);
+        }
+
+        [Fact]
+        public void AListSlotHoldsItsObjectUntilReplacedOrReleased()
+        {
+            IntPtr block = (IntPtr)Module1.@new(8UL);
+            *(ObjectContainer**)block = null;
+            WeakReference first = null, second = null;
+            RunOnOwnThread(() => first = WrapInto((NativeBlock8B*)block));
+            RunOnOwnThread(() => second = WrapInto((NativeBlock8B*)block));
+
+            Collect();
+            Assert.False(first.IsAlive);
+            Assert.True(second.IsAlive);
+
+            Module1.ReleaseListBuffer((NativeBlock8B*)block);
+            Module1.delete((void*)block);
+            Collect();
+            Assert.False(second.IsAlive);
+        }
+
+        private static _Fac_node* NewFacetNode()
+        {
+            long* node = (long*)Module1.@new(16UL);
+            node[0] = 0L;
+            node[1] = 0L;
+            return (_Fac_node*)node;
+        }
+
+        private static WeakReference WrapInto(NativeBlock8B* block)
+        {
+            ObjectContainer* container = Module1.CreateWpfSystemAccessContainer();
+            object bridge = Module1.GetHandleTarget((ThreadSlotBlock*)container);
+            Assert.IsType<WPFSystemAccess>(bridge);
+            Module1.ReplaceListPointer(block, container);
+            return new WeakReference(bridge);
+        }
+
+        private static void RunOnOwnThread(ThreadStart work)
+        {
+            Thread thread = new Thread(work);
+            thread.Start();
+            thread.Join();
+        }
+
+        private static void Collect()
+        {
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            GC.Collect();
+        }
+    }
+}
