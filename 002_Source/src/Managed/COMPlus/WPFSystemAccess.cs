@@ -1,0 +1,4 @@
+namespace Cyrofen.Painter.Framework.Win.Managed {
+	public class WPFSystemAccess {
+	}
+}
