@@ -8,18 +8,23 @@ namespace UXInterface64.Tests
 {
     public unsafe class ModuleTests
     {
+        private static string sExitOrder = "";
+
         [Fact]
-        public void UnloadRunsTheExitCallbacksOnce()
+        public void UnloadRunsTheExitCallbacksNewestFirstOnce()
         {
             Assert.True(Module1.IsStartupComplete());
 
-            Module1.fxb = NewFacetNode();
+            Module1._atexit_m(&FirstExit);
+            Module1._atexit_m(&SecondExit);
+            Module1.fxb = NewFacetNode(NewFacetNode(null));
             b.ModuleUninitializer._ModuleUninitializer.SingletonDomainUnload(null, EventArgs.Empty);
+            Assert.Equal("21", sExitOrder);
             Assert.True(Module1.fxb == null);
             Assert.True(Module1.fxd == null);
             Assert.True(Module1.__onexitbegin_app_domain == null);
 
-            _Fac_node* node = NewFacetNode();
+            _Fac_node* node = NewFacetNode(null);
             Module1.fxb = node;
             Module1.OnDomainUnload(null, EventArgs.Empty);
             Assert.True(Module1.fxb == node);
@@ -46,11 +51,21 @@ namespace UXInterface64.Tests
             Assert.False(second.IsAlive);
         }
 
-        private static _Fac_node* NewFacetNode()
+        private static void FirstExit()
         {
-            long* node = (long*)Module1.@new(16UL);
-            node[0] = 0L;
-            node[1] = 0L;
+            sExitOrder += "1";
+        }
+
+        private static void SecondExit()
+        {
+            sExitOrder += "2";
+        }
+
+        private static _Fac_node* NewFacetNode(_Fac_node* next)
+        {
+            _Fac_node** node = (_Fac_node**)Module1.@new(16UL);
+            node[0] = next;
+            node[1] = null;
             return (_Fac_node*)node;
         }
 

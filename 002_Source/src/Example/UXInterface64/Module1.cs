@@ -534,7 +534,7 @@ internal partial class Module1
 
     internal static void ResetUnloadRegistered()
     {
-        ProgressIndex = 0;
+        ProgressIndex = 1;
     }
 
     internal static void ResetUnloadSignal()
