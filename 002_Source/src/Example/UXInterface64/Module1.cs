@@ -534,7 +534,7 @@ internal partial class Module1
 
     internal static void ResetUnloadRegistered()
     {
-        ProgressIndex = 1;
+        ProgressIndex = 0;
     }
 
     internal static void ResetUnloadSignal()
