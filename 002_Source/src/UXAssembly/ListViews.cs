@@ -109,6 +109,7 @@ namespace Cyrofen.Painter.Framework.Win.Assembly
         public ImageListView(IFrameworkObjectBridge bridge)
         {
             SetBinding(ItemsSourceProperty, new Binding("Items"));
+            ItemTemplate = ImageTemplate.Create();
         }
 
         public void SetSelectedIndex(int index)
@@ -122,6 +123,7 @@ namespace Cyrofen.Painter.Framework.Win.Assembly
         public ChannelView(IFrameworkObjectBridge bridge)
         {
             SetBinding(ItemsSourceProperty, new Binding("Items"));
+            ItemTemplate = ImageTemplate.Create();
         }
 
         public void SetSelectedIndex(int index)
@@ -132,6 +134,16 @@ namespace Cyrofen.Painter.Framework.Win.Assembly
         public void updateVisibility()
         {
             Items.Refresh();
+        }
+    }
+
+    internal static class ImageTemplate
+    {
+        public static DataTemplate Create()
+        {
+            FrameworkElementFactory image = new FrameworkElementFactory(typeof(Image));
+            image.SetBinding(Image.SourceProperty, new Binding("Image"));
+            return new DataTemplate { VisualTree = image };
         }
     }
 

@@ -1,22 +1,7 @@
-using System.Runtime.ExceptionServices;
-
 namespace Cyrofen.Painter.Framework.Win.Managed {
 	public class ApplyLighting : ManagedControlBase {
 		public unsafe ApplyLighting(Unmanaged.ApplyLighting* pUnmanagedObject)
 			: base((Unmanaged.Control*) pUnmanagedObject) {
-		}
-
-		[HandleProcessCorruptedStateExceptions]
-		protected override void Dispose(bool A_0) {
-			if (A_0) {
-				try {
-				}
-				finally {
-					base.Dispose(A_0);
-				}
-				return;
-			}
-			base.Dispose(A_0);
 		}
 	}
 
@@ -24,37 +9,11 @@ namespace Cyrofen.Painter.Framework.Win.Managed {
 		public unsafe BrushTracker(Unmanaged.BrushTracker* pUnmanagedObject)
 			: base((Unmanaged.Control*) pUnmanagedObject) {
 		}
-
-		[HandleProcessCorruptedStateExceptions]
-		protected override void Dispose(bool A_0) {
-			if (A_0) {
-				try {
-				}
-				finally {
-					base.Dispose(A_0);
-				}
-				return;
-			}
-			base.Dispose(A_0);
-		}
 	}
 
 	public class CheckBox : ManagedControlBase {
 		public unsafe CheckBox(Unmanaged.CheckBox* pUnmanagedObject)
 			: base((Unmanaged.Control*) pUnmanagedObject) {
-		}
-
-		[HandleProcessCorruptedStateExceptions]
-		protected override void Dispose(bool A_0) {
-			if (A_0) {
-				try {
-				}
-				finally {
-					base.Dispose(A_0);
-				}
-				return;
-			}
-			base.Dispose(A_0);
 		}
 	}
 
@@ -62,37 +21,11 @@ namespace Cyrofen.Painter.Framework.Win.Managed {
 		public unsafe ColorIndicator(Unmanaged.ColorIndicator* pUnmanagedObject)
 			: base((Unmanaged.Control*) pUnmanagedObject) {
 		}
-
-		[HandleProcessCorruptedStateExceptions]
-		protected override void Dispose(bool A_0) {
-			if (A_0) {
-				try {
-				}
-				finally {
-					base.Dispose(A_0);
-				}
-				return;
-			}
-			base.Dispose(A_0);
-		}
 	}
 
 	public class ColorMixer : ManagedControlBase {
 		public unsafe ColorMixer(Unmanaged.ColorMixer* pUnmanagedObject)
 			: base((Unmanaged.Control*) pUnmanagedObject) {
-		}
-
-		[HandleProcessCorruptedStateExceptions]
-		protected override void Dispose(bool A_0) {
-			if (A_0) {
-				try {
-				}
-				finally {
-					base.Dispose(A_0);
-				}
-				return;
-			}
-			base.Dispose(A_0);
 		}
 	}
 
@@ -100,37 +33,11 @@ namespace Cyrofen.Painter.Framework.Win.Managed {
 		public unsafe ColorWheel(Unmanaged.ColorWheel* pUnmanagedObject)
 			: base((Unmanaged.Control*) pUnmanagedObject) {
 		}
-
-		[HandleProcessCorruptedStateExceptions]
-		protected override void Dispose(bool A_0) {
-			if (A_0) {
-				try {
-				}
-				finally {
-					base.Dispose(A_0);
-				}
-				return;
-			}
-			base.Dispose(A_0);
-		}
 	}
 
 	public class ComboBox : ManagedControlBase {
 		public unsafe ComboBox(Unmanaged.ComboBox* pUnmanagedObject)
 			: base((Unmanaged.Control*) pUnmanagedObject) {
-		}
-
-		[HandleProcessCorruptedStateExceptions]
-		protected override void Dispose(bool A_0) {
-			if (A_0) {
-				try {
-				}
-				finally {
-					base.Dispose(A_0);
-				}
-				return;
-			}
-			base.Dispose(A_0);
 		}
 	}
 
@@ -138,37 +45,11 @@ namespace Cyrofen.Painter.Framework.Win.Managed {
 		public unsafe DropDownSlider(Unmanaged.DropDownSlider* pUnmanagedObject)
 			: base((Unmanaged.Control*) pUnmanagedObject) {
 		}
-
-		[HandleProcessCorruptedStateExceptions]
-		protected override void Dispose(bool A_0) {
-			if (A_0) {
-				try {
-				}
-				finally {
-					base.Dispose(A_0);
-				}
-				return;
-			}
-			base.Dispose(A_0);
-		}
 	}
 
 	public class EditGradient : ManagedControlBase {
 		public unsafe EditGradient(Unmanaged.EditGradient* pUnmanagedObject)
 			: base((Unmanaged.Control*) pUnmanagedObject) {
-		}
-
-		[HandleProcessCorruptedStateExceptions]
-		protected override void Dispose(bool A_0) {
-			if (A_0) {
-				try {
-				}
-				finally {
-					base.Dispose(A_0);
-				}
-				return;
-			}
-			base.Dispose(A_0);
 		}
 	}
 
@@ -176,37 +57,11 @@ namespace Cyrofen.Painter.Framework.Win.Managed {
 		public unsafe ImageButton(Unmanaged.ImageButton* pUnmanagedObject)
 			: base((Unmanaged.Control*) pUnmanagedObject) {
 		}
-
-		[HandleProcessCorruptedStateExceptions]
-		protected override void Dispose(bool A_0) {
-			if (A_0) {
-				try {
-				}
-				finally {
-					base.Dispose(A_0);
-				}
-				return;
-			}
-			base.Dispose(A_0);
-		}
 	}
 
 	public class Label : ManagedControlBase {
 		public unsafe Label(Unmanaged.Label* pUnmanagedObject)
 			: base((Unmanaged.Control*) pUnmanagedObject) {
-		}
-
-		[HandleProcessCorruptedStateExceptions]
-		protected override void Dispose(bool A_0) {
-			if (A_0) {
-				try {
-				}
-				finally {
-					base.Dispose(A_0);
-				}
-				return;
-			}
-			base.Dispose(A_0);
 		}
 	}
 
@@ -214,37 +69,11 @@ namespace Cyrofen.Painter.Framework.Win.Managed {
 		public unsafe LevelIndicator(Unmanaged.LevelIndicator* pUnmanagedObject)
 			: base((Unmanaged.Control*) pUnmanagedObject) {
 		}
-
-		[HandleProcessCorruptedStateExceptions]
-		protected override void Dispose(bool A_0) {
-			if (A_0) {
-				try {
-				}
-				finally {
-					base.Dispose(A_0);
-				}
-				return;
-			}
-			base.Dispose(A_0);
-		}
 	}
 
 	public class ListBox : ManagedControlBase {
 		public unsafe ListBox(Unmanaged.ListBox* pUnmanagedObject)
 			: base((Unmanaged.Control*) pUnmanagedObject) {
-		}
-
-		[HandleProcessCorruptedStateExceptions]
-		protected override void Dispose(bool A_0) {
-			if (A_0) {
-				try {
-				}
-				finally {
-					base.Dispose(A_0);
-				}
-				return;
-			}
-			base.Dispose(A_0);
 		}
 	}
 
@@ -252,37 +81,11 @@ namespace Cyrofen.Painter.Framework.Win.Managed {
 		public unsafe Menu(Unmanaged.Menu* pUnmanagedObject)
 			: base((Unmanaged.Control*) pUnmanagedObject) {
 		}
-
-		[HandleProcessCorruptedStateExceptions]
-		protected override void Dispose(bool A_0) {
-			if (A_0) {
-				try {
-				}
-				finally {
-					base.Dispose(A_0);
-				}
-				return;
-			}
-			base.Dispose(A_0);
-		}
 	}
 
 	public class MenuItem : ManagedControlBase {
 		public unsafe MenuItem(Unmanaged.MenuItem* pUnmanagedObject)
 			: base((Unmanaged.Control*) pUnmanagedObject) {
-		}
-
-		[HandleProcessCorruptedStateExceptions]
-		protected override void Dispose(bool A_0) {
-			if (A_0) {
-				try {
-				}
-				finally {
-					base.Dispose(A_0);
-				}
-				return;
-			}
-			base.Dispose(A_0);
 		}
 	}
 
@@ -290,37 +93,11 @@ namespace Cyrofen.Painter.Framework.Win.Managed {
 		public unsafe NewDialog(Unmanaged.NewDialog* pUnmanagedObject)
 			: base((Unmanaged.Control*) pUnmanagedObject) {
 		}
-
-		[HandleProcessCorruptedStateExceptions]
-		protected override void Dispose(bool A_0) {
-			if (A_0) {
-				try {
-				}
-				finally {
-					base.Dispose(A_0);
-				}
-				return;
-			}
-			base.Dispose(A_0);
-		}
 	}
 
 	public class PressureCurve : ManagedControlBase {
 		public unsafe PressureCurve(Unmanaged.PressureCurve* pUnmanagedObject)
 			: base((Unmanaged.Control*) pUnmanagedObject) {
-		}
-
-		[HandleProcessCorruptedStateExceptions]
-		protected override void Dispose(bool A_0) {
-			if (A_0) {
-				try {
-				}
-				finally {
-					base.Dispose(A_0);
-				}
-				return;
-			}
-			base.Dispose(A_0);
 		}
 	}
 
@@ -328,56 +105,17 @@ namespace Cyrofen.Painter.Framework.Win.Managed {
 		public unsafe RGBCurve(Unmanaged.RGBCurve* pUnmanagedObject)
 			: base((Unmanaged.Control*) pUnmanagedObject) {
 		}
-
-		[HandleProcessCorruptedStateExceptions]
-		protected override void Dispose(bool A_0) {
-			if (A_0) {
-				try {
-				}
-				finally {
-					base.Dispose(A_0);
-				}
-				return;
-			}
-			base.Dispose(A_0);
-		}
 	}
 
 	public class WPFControlHost : ManagedControlBase {
 		public unsafe WPFControlHost(Unmanaged.WPFControlHost* pUnmanagedObject)
 			: base((Unmanaged.Control*) pUnmanagedObject) {
 		}
-
-		[HandleProcessCorruptedStateExceptions]
-		protected override void Dispose(bool A_0) {
-			if (A_0) {
-				try {
-				}
-				finally {
-					base.Dispose(A_0);
-				}
-				return;
-			}
-			base.Dispose(A_0);
-		}
 	}
 
 	public class ControlHost : ManagedControlBase {
 		public unsafe ControlHost(Cyrofen.Painter.Framework.Object* pUnmanagedObject)
 			: base((Unmanaged.Control*) pUnmanagedObject) {
-		}
-
-		[HandleProcessCorruptedStateExceptions]
-		protected override void Dispose(bool A_0) {
-			if (A_0) {
-				try {
-				}
-				finally {
-					base.Dispose(A_0);
-				}
-				return;
-			}
-			base.Dispose(A_0);
 		}
 	}
 }
