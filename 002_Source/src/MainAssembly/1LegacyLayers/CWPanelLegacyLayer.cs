@@ -34,7 +34,7 @@ namespace Cyrofen.Painter.Framework.Win.Managed
 			}
 		}
 		
-        static System.Windows.Media.Brush _BackgroundBrush = null;
+        System.Windows.Media.Brush _BackgroundBrush = null;
         public virtual System.Windows.Media.Brush BackgroundBrush
 		{
 			get

@@ -98,16 +98,16 @@ namespace Cyrofen.Painter.Framework.Win.Managed {
                 char[] charSeparators = new char[3] {
                         '{',
                         '}',
-                        ' '};
+                        '\0'};
                 string[] _tooltipParts = tooltipStr.Split(charSeparators, System.StringSplitOptions.RemoveEmptyEntries);
-                string _path = _tooltipParts[1];
-                _overlay = _tooltipParts[2];
+                string _path = _tooltipParts.Length > 1 ? _tooltipParts[1] : string.Empty;
+                _overlay = _tooltipParts.Length > 2 ? _tooltipParts[2] : string.Empty;
                 if ((((System.IO.File.Exists(_path) && (_overlay.Length > 0)) && (_path.Length > 0)) 
-                            && (_tooltipParts.Length >= 4))) {
+                            && (_tooltipParts.Length >= 3))) {
                     // Load the highlight image from the file on disk.
                     _highlightImage = new System.Windows.Media.Imaging.BitmapImage();
                     _highlightImage.BeginInit();
-                    _highlightImage.UriSource = new System.Uri(_path);
+                    _highlightImage.UriSource = new System.Uri(System.IO.Path.GetFullPath(_path));
                     _highlightImage.EndInit();
                     GraphicalToolTip _richToolTip = new GraphicalToolTip();
                     _richToolTip.ToolTipImageSource = _highlightImage;

@@ -30,11 +30,13 @@ namespace Cyrofen.Painter.Framework.Win.Managed
                 case ThumbOrientation.TopOrLeft:
                     {
                         mrefManagedObject.TickPlacement = TickPlacement.TopLeft;
+                        mrefManagedObject.Orientation = System.Windows.Controls.Orientation.Horizontal;
                         break;
                     }
                 case ThumbOrientation.BottomOrRight:
                     {
                         mrefManagedObject.TickPlacement = TickPlacement.BottomRight;
+                        mrefManagedObject.Orientation = System.Windows.Controls.Orientation.Horizontal;
                         break;
                     }
                 case ThumbOrientation.VTopOrLeft:

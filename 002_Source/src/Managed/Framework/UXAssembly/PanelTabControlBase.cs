@@ -97,7 +97,7 @@ namespace Cyrofen.Painter.Framework.Win.Managed
                 {
                     BitmapImage bm = new BitmapImage();
                     bm.BeginInit();
-                    bm.UriSource = new Uri(imagePath);
+                    bm.UriSource = new Uri(Path.GetFullPath(imagePath));
                     bm.EndInit();
 
                     pwma.GraphicalToolTip meta = new pwma.GraphicalToolTip();

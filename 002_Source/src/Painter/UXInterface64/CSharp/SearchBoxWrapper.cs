@@ -67,7 +67,7 @@ namespace Cyrofen.Painter.Framework.Win.Managed
 				{
 					sysImg.BitmapImage image = new sysImg.BitmapImage();
 					image.BeginInit();
-					image.UriSource = new corUri(imagePath);
+					image.UriSource = new corUri(System.IO.Path.GetFullPath(imagePath));
 					image.EndInit();
 					Cyrofen.Painter.Framework.Win.Assembly.GraphicalToolTip toolTip = new Cyrofen.Painter.Framework.Win.Assembly.GraphicalToolTip();
 					toolTip.ToolTipImageSource = image;

@@ -69,7 +69,7 @@ namespace Cyrofen.Painter.Framework.Win.Managed
                 {
                     BitmapImage image = new BitmapImage();
                     image.BeginInit();
-                    image.UriSource = new Uri(imagePath);
+                    image.UriSource = new Uri(Path.GetFullPath(imagePath));
                     image.EndInit();
 
                     GraphicalToolTip graphicalToolTip = new GraphicalToolTip();

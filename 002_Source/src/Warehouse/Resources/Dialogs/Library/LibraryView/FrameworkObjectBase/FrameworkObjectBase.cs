@@ -91,13 +91,13 @@ namespace Cyrofen.Painter.Framework.Win.Managed
 					'}',
 					'\0'
 				}, StringSplitOptions.RemoveEmptyEntries);
-				string text = array[1];
-				string text2 = array[2];
+				string text = array.Length > 1 ? array[1] : string.Empty;
+				string text2 = array.Length > 2 ? array[2] : string.Empty;
 				if (System.IO.File.Exists(text) && text2.Length > 0)
 				{
 					System.Windows.Media.Imaging.BitmapImage bitmapImage = new System.Windows.Media.Imaging.BitmapImage();
 					bitmapImage.BeginInit();
-					bitmapImage.UriSource = new Uri(text);
+					bitmapImage.UriSource = new Uri(System.IO.Path.GetFullPath(text));
 					bitmapImage.EndInit();
 					GraphicalToolTip graphicalToolTip = new GraphicalToolTip();
 					graphicalToolTip.ToolTipImageSource = bitmapImage;
