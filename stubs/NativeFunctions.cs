@@ -5,112 +5,112 @@ using Framework = Cyrofen.Painter.Framework;
 internal unsafe partial class Module1
 {
     // The brush dab preview bitmap's width and height.
-    internal static int fxl = 64;
-    internal static int fxm = 64;
+    internal static int BrushDabPreviewWidth = 64;
+    internal static int BrushDabPreviewHeight = 64;
 
-    internal static void kus(Framework.Selector* e)
+    internal static void SelectorActivate(Framework.Selector* e)
     {
         e->mState = Framework.Selector.State.Active;
     }
 
-    internal static void kur(Framework.Selector* e)
+    internal static void SelectorReset(Framework.Selector* e)
     {
         e->mState = Framework.Selector.State.Inactive;
     }
 
-    internal static void kuq(Framework.Selector* e)
+    internal static void SelectorDestroy(Framework.Selector* e)
     {
         e->mState = Framework.Selector.State.Destroyed;
     }
 
-    internal static void kxv(Framework.MenuItem* e)
+    internal static void MenuItemDestroy(Framework.MenuItem* e)
     {
         e->mDestroyed = true;
     }
 
-    internal static void krd(Framework.Flyout* e)
+    internal static void FlyoutRelease(Framework.Flyout* e)
     {
         e->mReleased = true;
     }
 
-    internal static void kkz(Framework.Object* e)
+    internal static void ObjectRelease(Framework.Object* e)
     {
         e->mReleased = true;
     }
 
-    internal static bool kon(Framework.ColorMixerControl* e)
+    internal static bool ColorMixerControlIsActive(Framework.ColorMixerControl* e)
     {
         return e->mIsActive;
     }
 
-    internal static bool ihx(Framework.ImageButton* e)
+    internal static bool ImageButtonIsChecked(Framework.ImageButton* e)
     {
         return e->mIsChecked;
     }
 
-    internal static bool hum(Framework.CustomPaletteButton* e)
+    internal static bool CustomPaletteButtonIsCommandButton(Framework.CustomPaletteButton* e)
     {
         return e->mIsCommandButton;
     }
 
-    internal static int kqe(Framework.CustomPaletteButton* e)
+    internal static int CustomPaletteButtonGetSpanSize(Framework.CustomPaletteButton* e)
     {
         return e->mSpanSize;
     }
 
-    internal static ImageScaleOptions gvo(Framework.StaticImage* e)
+    internal static ImageScaleOptions StaticImageGetScalingMode(Framework.StaticImage* e)
     {
         return e->mScalingMode;
     }
 
-    internal static bool gqf(Framework.LibraryView* e)
+    internal static bool LibraryViewGetHoverFeedback(Framework.LibraryView* e)
     {
         return e->mHoverFeedback;
     }
 
-    internal static bool gqb(Framework.LibraryView* e)
+    internal static bool LibraryViewGetForceReselect(Framework.LibraryView* e)
     {
         return e->mForceReselect;
     }
 
-    internal static bool gqc(Framework.LibraryView* e)
+    internal static bool LibraryViewIsReadOnly(Framework.LibraryView* e)
     {
         return e->mIsReadOnly;
     }
 
-    internal static bool gqd(Framework.LibraryView* e)
+    internal static bool LibraryViewSupportsCopy(Framework.LibraryView* e)
     {
         return e->mSupportsCopy;
     }
 
-    internal static bool gqe(Framework.LibraryView* e)
+    internal static bool LibraryViewSupportsCustomPalettes(Framework.LibraryView* e)
     {
         return e->mSupportsCustomPalettes;
     }
 
-    internal static int kmr(Framework.LibraryView* e, bool inFromBridge)
+    internal static int LibraryViewGetSelectedIndex(Framework.LibraryView* e, bool inFromBridge)
     {
         return e->mSelectedIndex;
     }
 
-    internal static void kmi(Framework.LibraryView* e, int inIndex, bool inFromBridge, bool inFireEvent)
+    internal static void LibraryViewNotifySelectionChanged(Framework.LibraryView* e, int inIndex, bool inFromBridge, bool inFireEvent)
     {
         e->mSelectedIndex = inIndex;
     }
 
-    internal static void kmq(Framework.LibraryView* e, int inIndex, bool inFromBridge)
+    internal static void LibraryViewNotifyDoubleClick(Framework.LibraryView* e, int inIndex, bool inFromBridge)
     {
         e->mDoubleClickedIndex = inIndex;
     }
 
-    internal static bool kmp(Framework.LibraryView* e, int inIndex, bool inFromBridge)
+    internal static bool LibraryViewNotifyCommandClick(Framework.LibraryView* e, int inIndex, bool inFromBridge)
     {
         e->mCommandClickedIndex = inIndex;
         return e->mHandlesCommandClick;
     }
 
     // The standard library's strings and vectors: free the storage and empty them.
-    internal static void gdf(StringBuffer* e, bool inBuilt, ulong inNewSize)
+    internal static void StringBufferTidy(StringBuffer* e, bool inBuilt, ulong inNewSize)
     {
         if (inBuilt)
             delete(e->mpChars);
@@ -118,7 +118,7 @@ internal unsafe partial class Module1
         e->mSize = inNewSize;
     }
 
-    internal static void gdp(StringContainer* e, bool inBuilt, ulong inNewSize)
+    internal static void StringContainerTidy(StringContainer* e, bool inBuilt, ulong inNewSize)
     {
         if (inBuilt)
             delete(e->mpChars);
@@ -126,7 +126,7 @@ internal unsafe partial class Module1
         e->mSize = inNewSize;
     }
 
-    internal static void gcx(StringContainer* e, StringContainer* _Right)
+    internal static void StringContainerCopy(StringContainer* e, StringContainer* _Right)
     {
         e->mpChars = (sbyte*)@new(_Right->mSize + 1);
         System.Buffer.MemoryCopy(_Right->mpChars, e->mpChars, _Right->mSize, _Right->mSize);
@@ -134,26 +134,26 @@ internal unsafe partial class Module1
         e->mSize = _Right->mSize;
     }
 
-    internal static void kkt(TMCStringUTF8* e)
+    internal static void TMCStringUTF8Destroy(TMCStringUTF8* e)
     {
         delete(e->mpChars);
         e->mpChars = null;
         e->mSize = 0;
     }
 
-    internal static void hrg(NativeBlock24A* e)
+    internal static void SequenceTidy(Sequence* e)
     {
         delete(e->mpFirst);
         e->mpFirst = e->mpLast = e->mpEnd = null;
     }
 
-    internal static void hjy(NativeBlock24D* e)
+    internal static void StorageTidy(Storage* e)
     {
         delete(e->mpFirst);
         e->mpFirst = e->mpLast = e->mpEnd = null;
     }
 
-    internal static void hrn(NativeBlock24F* e)
+    internal static void CollectionStorageTidy(CollectionStorage* e)
     {
         delete(e->mpFirst);
         e->mpFirst = e->mpLast = e->mpEnd = null;

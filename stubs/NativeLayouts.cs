@@ -30,21 +30,21 @@ namespace NativeLayouts
         public ulong mSize;
     }
 
-    public unsafe struct NativeBlock24A
+    public unsafe struct Sequence
     {
         public void* mpFirst;
         public void* mpLast;
         public void* mpEnd;
     }
 
-    public unsafe struct NativeBlock24D
+    public unsafe struct Storage
     {
         public void* mpFirst;
         public void* mpLast;
         public void* mpEnd;
     }
 
-    public unsafe struct NativeBlock24F
+    public unsafe struct CollectionStorage
     {
         public void* mpFirst;
         public void* mpLast;
@@ -53,10 +53,10 @@ namespace NativeLayouts
 
     public struct CollectionBase
     {
-        public NativeBlock24F mStorage;
+        public CollectionStorage mStorage;
     }
 
-    public unsafe struct NativeBlock8B
+    public unsafe struct ListPointer
     {
         public Cyrofen.Painter.Framework.Win.Managed.ObjectContainer* mpContainer;
     }

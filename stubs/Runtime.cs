@@ -149,13 +149,13 @@ internal unsafe partial class Module1
         LockObject = null;
     }
 
-    internal static void fyz(Cyrofen.Painter.Framework.Win.Managed.ObjectContainer* container)
+    internal static void ObjectContainerDestroy(Cyrofen.Painter.Framework.Win.Managed.ObjectContainer* container)
     {
         if (container->mHandle != 0)
             FreeHandle((ThreadSlotBlock*)container);
     }
 
-    internal static void kkq(long handle)
+    internal static void FreeGCHandleValue(long handle)
     {
         GCHandle.FromIntPtr(new IntPtr(handle)).Free();
     }

@@ -38,14 +38,14 @@ namespace UXInterface64.Tests
             IntPtr block = (IntPtr)Module1.@new(8UL);
             *(ObjectContainer**)block = null;
             WeakReference first = null, second = null;
-            RunOnOwnThread(() => first = WrapInto((NativeBlock8B*)block));
-            RunOnOwnThread(() => second = WrapInto((NativeBlock8B*)block));
+            RunOnOwnThread(() => first = WrapInto((ListPointer*)block));
+            RunOnOwnThread(() => second = WrapInto((ListPointer*)block));
 
             Collect();
             Assert.False(first.IsAlive);
             Assert.True(second.IsAlive);
 
-            Module1.ReleaseListBuffer((NativeBlock8B*)block);
+            Module1.ReleaseListBuffer((ListPointer*)block);
             Module1.delete((void*)block);
             Collect();
             Assert.False(second.IsAlive);
@@ -69,7 +69,7 @@ namespace UXInterface64.Tests
             return (_Fac_node*)node;
         }
 
-        private static WeakReference WrapInto(NativeBlock8B* block)
+        private static WeakReference WrapInto(ListPointer* block)
         {
             ObjectContainer* container = Module1.CreateWpfSystemAccessContainer();
             object bridge = Module1.GetHandleTarget((ThreadSlotBlock*)container);

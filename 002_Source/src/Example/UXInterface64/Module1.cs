@@ -127,17 +127,17 @@ internal partial class Module1
 
     internal static unsafe void ActivateSelector(Unmanaged.Selector* e)
     {
-        kus((Framework.Selector*)e);
+        SelectorActivate((Framework.Selector*)e);
     }
 
     internal static unsafe void ResetSelector(Unmanaged.Selector* e)
     {
-        kur((Framework.Selector*)e);
+        SelectorReset((Framework.Selector*)e);
     }
 
     internal static unsafe void DestroySelector(Unmanaged.Selector* e)
     {
-        kuq((Framework.Selector*)e);
+        SelectorDestroy((Framework.Selector*)e);
     }
 
     internal static unsafe Managed.ObjectContainer* WrapSelector(Unmanaged.Selector* inpBridge)
@@ -439,7 +439,7 @@ internal partial class Module1
 
     internal static unsafe void DestroyMenuItem(Unmanaged.MenuItem* e)
     {
-        kxv((Framework.MenuItem*)e);
+        MenuItemDestroy((Framework.MenuItem*)e);
     }
 
     internal static unsafe Managed.ObjectContainer* WrapMenuItem(Unmanaged.MenuItem* inpBridge)

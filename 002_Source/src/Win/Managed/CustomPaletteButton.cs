@@ -35,7 +35,7 @@ public class CustomPaletteButton : NativeButtonBase, ICustomPaletteButtonBridge
         [return: MarshalAs(UnmanagedType.U1)]
         get
         {
-            return Module1.hum((Cyrofen.Painter.Framework.CustomPaletteButton*)(void*)mpUnmanagedObject);
+            return Module1.CustomPaletteButtonIsCommandButton((Cyrofen.Painter.Framework.CustomPaletteButton*)(void*)mpUnmanagedObject);
         }
     }
 
@@ -43,7 +43,7 @@ public class CustomPaletteButton : NativeButtonBase, ICustomPaletteButtonBridge
     {
         get
         {
-            return Module1.kqe((Cyrofen.Painter.Framework.CustomPaletteButton*)(void*)mpUnmanagedObject);
+            return Module1.CustomPaletteButtonGetSpanSize((Cyrofen.Painter.Framework.CustomPaletteButton*)(void*)mpUnmanagedObject);
         }
     }
 

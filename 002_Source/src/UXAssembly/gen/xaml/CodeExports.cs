@@ -46,7 +46,7 @@ internal partial class Module1
 
     internal unsafe static void ReleaseInteropHandle (msclr.interop.details.InteropHandle * e)
     {
-        kkq (*(long *) e);
+        FreeGCHandleValue (*(long *) e);
     }
 
     internal unsafe static Cyrofen.Painter.Framework.Win.Managed.ObjectContainer * CreateApplyLightingContainer (Cyrofen.Painter.Framework.Win.Unmanaged.ApplyLighting * inpBridge)
@@ -79,7 +79,7 @@ internal partial class Module1
 
     internal unsafe static void ResetBuffer (StringBuffer * e)
     {
-        gdf (e, true, 0ul);
+        StringBufferTidy (e, true, 0ul);
     }
 
     internal unsafe static void SetCStringPointer (NarrowStringHolder * e, sbyte * * _Ptr)
@@ -88,7 +88,7 @@ internal partial class Module1
 
     internal unsafe static void ResetContainer (StringContainer * e)
     {
-        gdp (e, true, 0ul);
+        StringContainerTidy (e, true, 0ul);
     }
 
     internal unsafe static void @delete (void * pointer, void * place)
@@ -99,8 +99,8 @@ internal partial class Module1
     {
         if (e != _Right)
         {
-            gdp (e, true, 0ul);
-            gcx (e, _Right);
+            StringContainerTidy (e, true, 0ul);
+            StringContainerCopy (e, _Right);
         }
         return e;
     }
@@ -290,7 +290,7 @@ internal partial class Module1
 
     internal unsafe static void ReleaseCursorDescription (Cyrofen.Painter.Framework.CursorDescription * e)
     {
-        kkt ((TMCStringUTF8 *) e);
+        TMCStringUTF8Destroy ((TMCStringUTF8 *) e);
     }
 
     internal unsafe static Cyrofen.Painter.Framework.Win.Managed.ObjectContainer * CreateActiveImageContainer (Cyrofen.Painter.Framework.Win.Unmanaged.ActiveImage * inpBridge)
@@ -391,7 +391,7 @@ internal partial class Module1
     [return : MarshalAs (UnmanagedType.U1)]
     internal unsafe static bool QueryColorMixer (Cyrofen.Painter.Framework.Win.Unmanaged.ColorMixer * e)
     {
-        return kon ((Cyrofen.Painter.Framework.ColorMixerControl *) e);
+        return ColorMixerControlIsActive ((Cyrofen.Painter.Framework.ColorMixerControl *) e);
     }
 
     internal unsafe static Cyrofen.Painter.Framework.Win.Managed.ObjectContainer * CreateColorMixerContainer (Cyrofen.Painter.Framework.Win.Unmanaged.ColorMixer * inpBridge)
@@ -413,9 +413,9 @@ internal partial class Module1
         return container;
     }
 
-    internal unsafe static void ResetStorage (NativeBlock24D * e)
+    internal unsafe static void ResetStorage (Storage * e)
     {
-        hjy (e);
+        StorageTidy (e);
     }
 
     internal unsafe static Cyrofen.Painter.Framework.Win.Managed.ObjectContainer * CreateColorSwatchStripContainer (Cyrofen.Painter.Framework.Win.Unmanaged.ColorSwatchStrip * inpBridge)
@@ -456,19 +456,19 @@ internal partial class Module1
         return container;
     }
 
-    internal unsafe static void ResetSequence (NativeBlock24A * e)
+    internal unsafe static void ResetSequence (Sequence * e)
     {
-        hrg (e);
+        SequenceTidy (e);
     }
 
     internal unsafe static void ResetCollection (CollectionBase * e)
     {
-        hrn ((NativeBlock24F *) e);
+        CollectionStorageTidy ((CollectionStorage *) e);
     }
 
-    internal unsafe static void ResetCollectionStorage (NativeBlock24F * e)
+    internal unsafe static void ResetCollectionStorage (CollectionStorage * e)
     {
-        hrn (e);
+        CollectionStorageTidy (e);
     }
 
     internal unsafe static Cyrofen.Painter.Framework.Win.Managed.ObjectContainer * CreateComboBoxContainer (Cyrofen.Painter.Framework.Win.Unmanaged.ComboBox * inpBridge)
@@ -596,7 +596,7 @@ internal partial class Module1
 
     internal unsafe static void ReleaseFlyout (Cyrofen.Painter.Framework.Win.Unmanaged.Flyout * e)
     {
-        krd ((Cyrofen.Painter.Framework.Flyout *) e);
+        FlyoutRelease ((Cyrofen.Painter.Framework.Flyout *) e);
     }
 
     internal unsafe static Cyrofen.Painter.Framework.Win.Managed.ObjectContainer * CreateFlyoutContainer (Cyrofen.Painter.Framework.Win.Unmanaged.Flyout * inpBridge)
@@ -639,7 +639,7 @@ internal partial class Module1
 
     internal unsafe static void ReleaseObjectWithCorners (Cyrofen.Painter.Framework.ObjectWithCornersFromAppDefaut * e)
     {
-        kkz ((Cyrofen.Painter.Framework.Object *) e);
+        ObjectRelease ((Cyrofen.Painter.Framework.Object *) e);
     }
 
     internal unsafe static Cyrofen.Painter.Framework.Win.Managed.ObjectContainer * CreateGroupBoxContainer (Cyrofen.Painter.Framework.Win.Unmanaged.GroupBox * inpBridge)
@@ -664,7 +664,7 @@ internal partial class Module1
     [return : MarshalAs (UnmanagedType.U1)]
     internal unsafe static bool QueryImageButton (Cyrofen.Painter.Framework.Win.Unmanaged.ImageButton * e)
     {
-        return ihx ((Cyrofen.Painter.Framework.ImageButton *) e);
+        return ImageButtonIsChecked ((Cyrofen.Painter.Framework.ImageButton *) e);
     }
 
     internal unsafe static Cyrofen.Painter.Framework.Win.Managed.ObjectContainer * CreateImageButtonContainer (Cyrofen.Painter.Framework.Win.Unmanaged.ImageButton * inpBridge)
@@ -713,23 +713,23 @@ internal partial class Module1
         return container;
     }
 
-    internal unsafe static void ReleaseListBuffer (NativeBlock8B * e)
+    internal unsafe static void ReleaseListBuffer (ListPointer * e)
     {
         Cyrofen.Painter.Framework.Win.Managed.ObjectContainer * container = *(Cyrofen.Painter.Framework.Win.Managed.ObjectContainer * *) e;
         if (container != null)
         {
-            fyz (container);
+            ObjectContainerDestroy (container);
             @delete ((void *) container);
         }
     }
 
-    internal unsafe static void ReplaceListPointer (NativeBlock8B * e, Cyrofen.Painter.Framework.Win.Managed.ObjectContainer * _Ptr)
+    internal unsafe static void ReplaceListPointer (ListPointer * e, Cyrofen.Painter.Framework.Win.Managed.ObjectContainer * _Ptr)
     {
         Cyrofen.Painter.Framework.Win.Managed.ObjectContainer * previous = *(Cyrofen.Painter.Framework.Win.Managed.ObjectContainer * *) e;
         *(Cyrofen.Painter.Framework.Win.Managed.ObjectContainer * *) e = _Ptr;
         if (previous != null)
         {
-            fyz (previous);
+            ObjectContainerDestroy (previous);
             @delete ((void *) previous);
         }
     }

@@ -256,7 +256,7 @@ namespace Cyrofen.Painter.Framework.Win.Managed
 		{
 			base.create();
 			PixelFormat format = PixelFormats.Bgra32;
-			_bitmapBuffer = new WriteableBitmap((int)Module1.fxl, (int)Module1.fxm, 96.0, 96.0, format, null);
+			_bitmapBuffer = new WriteableBitmap((int)Module1.BrushDabPreviewWidth, (int)Module1.BrushDabPreviewHeight, 96.0, 96.0, format, null);
 			mrefManagedObject.Loaded += _elementLoadedHandler;
 			mrefManagedObject.MouseDown += _mouseButtonDownHandler;
 		}
