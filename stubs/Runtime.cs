@@ -22,24 +22,24 @@ internal unsafe partial class Module1
 
     internal static uint __native_dllmain_reason = uint.MaxValue;
     internal static __enative_startup_state __native_startup_state;
-    internal static bool fwl, fwo, fws, fwn;
-    internal static int fwp;
-    internal static int ProgressIndex;
-    internal static int ProgressStepCount;
+    internal static bool InitializedPerProcess, InitializedNative, InitializedNativeByModule, StartupComplete;
+    internal static int DomainCount;
+    internal static int UnloadRegistered;
+    internal static int UnloadSignaled;
     internal static bool IsProgressActive;
     internal static b.Progress.State CurrentProgressState, TargetProgressState, FinalProgressState, PreviousProgressState;
-    internal static int ExitCode;
-    internal static void* FiberHandle;
+    internal static int LockScopeCount;
+    internal static void* ValueHandle;
     internal static object LockObject;
 
-    // The process exit list (fxc entries) and the app-domain exit list: arrays of encoded delegate*<void>,
+    // The process exit list (__exit_list_size entries) and the app-domain exit list: arrays of encoded delegate*<void>,
     // typed void* since Mono cannot load a field of a function pointer type.
-    internal static void* fxd, fxe;
-    internal static ulong fxc;
+    internal static void* __onexitbegin_m, __onexitend_m;
+    internal static ulong __exit_list_size;
     internal static void* __onexitbegin_app_domain, __onexitend_app_domain;
     internal static ulong __exit_list_size_app_domain;
 
-    internal static NativeLayouts._Fac_node* fxb;
+    internal static NativeLayouts._Fac_node* FacetRegistry;
 
     internal static void* @new(ulong size)
     {
@@ -57,22 +57,22 @@ internal unsafe partial class Module1
         return pointer;
     }
 
-    internal static bool khd()
+    internal static bool HasProcessExitCallbacks()
     {
-        return fxd != fxe;
+        return __onexitbegin_m != __onexitend_m;
     }
 
-    internal static bool khe()
+    internal static bool HasNativeDllMainReason()
     {
         return __native_dllmain_reason != uint.MaxValue;
     }
 
-    internal static void khh()
+    internal static void InitializeDefaultDomain()
     {
         ExitKeepAlive(null);
     }
 
-    internal static void khy()
+    internal static void UninitializeDefaultDomain()
     {
         OnAppDomainExit(null);
     }
@@ -84,21 +84,21 @@ internal unsafe partial class Module1
 
     internal static int _atexit_m(delegate*<void> f)
     {
-        long count = (void**)fxe - (void**)fxd;
-        if ((ulong)count == fxc)
+        long count = (void**)__onexitend_m - (void**)__onexitbegin_m;
+        if ((ulong)count == __exit_list_size)
         {
-            fxc *= 2;
-            fxd = Marshal.ReAllocHGlobal((IntPtr)fxd, (IntPtr)(long)(fxc * (ulong)sizeof(void*))).ToPointer();
-            fxe = (void**)fxd + count;
+            __exit_list_size *= 2;
+            __onexitbegin_m = Marshal.ReAllocHGlobal((IntPtr)__onexitbegin_m, (IntPtr)(long)(__exit_list_size * (ulong)sizeof(void*))).ToPointer();
+            __onexitend_m = (void**)__onexitbegin_m + count;
         }
-        *(void**)fxe = EncodePointer(f);
-        fxe = (void**)fxe + 1;
+        *(void**)__onexitend_m = EncodePointer(f);
+        __onexitend_m = (void**)__onexitend_m + 1;
         return 0;
     }
 
     internal static void _exit_callback()
     {
-        RunExitList(ref fxd, ref fxe);
+        RunExitList(ref __onexitbegin_m, ref __onexitend_m);
     }
 
     internal static void _app_exit_callback()
@@ -122,29 +122,29 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static void kim()
+    internal static void TidyFacetRegistryAtExit()
     {
         NativeLayouts._Fac_tidy_reg_t registry = default;
         TidyFacetRegistry(&registry);
     }
 
-    internal static void kij(NativeLayouts._Fac_node* node)
+    internal static void DestroyFacetNode(NativeLayouts._Fac_node* node)
     {
         if (node->mpFacet != null)
             delete(node->mpFacet);
     }
 
-    internal static void kip(object lockObject)
+    internal static void SetLockObject(object lockObject)
     {
         LockObject = lockObject;
     }
 
-    internal static object kiq()
+    internal static object GetLockObject()
     {
         return LockObject;
     }
 
-    internal static void kir()
+    internal static void ClearLockObject()
     {
         LockObject = null;
     }

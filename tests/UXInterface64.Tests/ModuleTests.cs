@@ -17,18 +17,18 @@ namespace UXInterface64.Tests
 
             Module1._atexit_m(&FirstExit);
             Module1._atexit_m(&SecondExit);
-            Module1.fxb = NewFacetNode(NewFacetNode(null));
+            Module1.FacetRegistry = NewFacetNode(NewFacetNode(null));
             b.ModuleUninitializer._ModuleUninitializer.SingletonDomainUnload(null, EventArgs.Empty);
             Assert.Equal("21", sExitOrder);
-            Assert.True(Module1.fxb == null);
-            Assert.True(Module1.fxd == null);
+            Assert.True(Module1.FacetRegistry == null);
+            Assert.True(Module1.__onexitbegin_m == null);
             Assert.True(Module1.__onexitbegin_app_domain == null);
 
             _Fac_node* node = NewFacetNode(null);
-            Module1.fxb = node;
+            Module1.FacetRegistry = node;
             Module1.OnDomainUnload(null, EventArgs.Empty);
-            Assert.True(Module1.fxb == node);
-            Module1.fxb = null;
+            Assert.True(Module1.FacetRegistry == node);
+            Module1.FacetRegistry = null;
             Module1.delete(node);
         }
 

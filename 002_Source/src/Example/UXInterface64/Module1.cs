@@ -28,7 +28,7 @@ internal partial class Module1
     }
 
     [SecurityCritical]
-    internal static unsafe void khv(b.LanguageSupport* e)
+    internal static unsafe void InitializeModule(b.LanguageSupport* e)
     {
         InitializeDefaultAppDomain(e);
         SetHandleTarget((HandleBlock*)e, "The C++ module failed to load during process initialization.\n");
@@ -37,8 +37,8 @@ internal partial class Module1
         SetHandleTarget((HandleBlock*)e, "The C++ module failed to load during appdomain initialization.\n");
         _initatexit_app_domain();
         RegisterUnloadEvents(e);
-        ProgressIndex = 1;
-        fwn = true;
+        UnloadRegistered = 1;
+        StartupComplete = true;
     }
 
     internal static unsafe Managed.ObjectContainer* WrapPressureCurve(Unmanaged.PressureCurve* inpBridge)
@@ -523,23 +523,23 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool ShouldRunExitCallbacks()
     {
-        return khd() && !fwl || khe() && !fwo && __native_startup_state == __enative_startup_state.__uninitialized;
+        return HasProcessExitCallbacks() && !InitializedPerProcess || HasNativeDllMainReason() && !InitializedNative && __native_startup_state == __enative_startup_state.__uninitialized;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool IsStartupComplete()
     {
-        return fwn;
+        return StartupComplete;
     }
 
     internal static void ResetUnloadRegistered()
     {
-        ProgressIndex = 0;
+        UnloadRegistered = 0;
     }
 
     internal static void ResetUnloadSignal()
     {
-        ProgressStepCount = 0;
+        UnloadSignaled = 0;
     }
 
     internal static void ResetInitialized()
@@ -571,7 +571,7 @@ internal partial class Module1
     internal static unsafe void InitializeDefaultAppDomain(b.LanguageSupport* e)
     {
         SetHandleTarget((HandleBlock*)e, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
-        khh();
+        InitializeDefaultDomain();
     }
 
     [SecurityCritical]
@@ -592,14 +592,14 @@ internal partial class Module1
     internal static unsafe int OnAppDomainExit(void* cookie)
     {
         _exit_callback();
-        fwl = false;
-        if (fws)
+        InitializedPerProcess = false;
+        if (InitializedNativeByModule)
         {
             _cexit();
             __native_startup_state = __enative_startup_state.__uninitialized;
-            fws = false;
+            InitializedNativeByModule = false;
         }
-        fwo = false;
+        InitializedNative = false;
         return 0;
     }
 
@@ -608,13 +608,13 @@ internal partial class Module1
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
     internal static void OnDomainUnload(object source, EventArgs arguments)
     {
-        if (ProgressIndex != 0 && Interlocked.Exchange(ref ProgressStepCount, 1) == 0)
+        if (UnloadRegistered != 0 && Interlocked.Exchange(ref UnloadSignaled, 1) == 0)
         {
-            bool count = Interlocked.Decrement(ref fwp) == 0;
+            bool lastDomain = Interlocked.Decrement(ref DomainCount) == 0;
             RunAppExitCallback();
-            if (count)
+            if (lastDomain)
             {
-                khy();
+                UninitializeDefaultDomain();
             }
         }
     }
@@ -626,11 +626,11 @@ internal partial class Module1
     {
         try
         {
-            bool count = Interlocked.Decrement(ref fwp) == 0;
+            bool lastDomain = Interlocked.Decrement(ref DomainCount) == 0;
             RunAppExitCallback();
-            if (count)
+            if (lastDomain)
             {
-                khy();
+                UninitializeDefaultDomain();
             }
         }
         catch (Exception ex)
@@ -657,7 +657,7 @@ internal partial class Module1
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
     internal static unsafe void LoadNativeModule(b.LanguageSupport* e)
     {
-        bool flag = false;
+        bool domainCounted = false;
         RuntimeHelpers.PrepareConstrainedRegions();
         try
         {
@@ -668,17 +668,16 @@ internal partial class Module1
             }
             finally
             {
-                Interlocked.Increment(ref fwp);
-                flag = true;
+                Interlocked.Increment(ref DomainCount);
+                domainCounted = true;
             }
-            khv(e);
+            InitializeModule(e);
         }
         catch (Exception ex)
         {
-            if (flag)
+            if (domainCounted)
                 CleanupFailedLoad(e, ex);
-            string item = GetHandleTarget((HandleBlock*)e);
-            ThrowModuleLoadFailure(item, ex);
+            ThrowModuleLoadFailure(GetHandleTarget((HandleBlock*)e), ex);
         }
     }
 
@@ -722,31 +721,31 @@ internal partial class Module1
 
     internal static unsafe void TidyFacetRegistry(NativeLayouts._Fac_tidy_reg_t* e)
     {
-        if (fxb != null)
+        if (FacetRegistry != null)
         {
             do
             {
-                NativeLayouts._Fac_node* node = fxb;
-                fxb = *(NativeLayouts._Fac_node**)fxb;
-                kij(node);
+                NativeLayouts._Fac_node* node = FacetRegistry;
+                FacetRegistry = *(NativeLayouts._Fac_node**)FacetRegistry;
+                DestroyFacetNode(node);
                 delete((void*)node);
             }
-            while (fxb != null);
+            while (FacetRegistry != null);
         }
     }
 
     internal static unsafe void RegisterAtExitTidy()
     {
-        _atexit_m(&kim);
+        _atexit_m(&TidyFacetRegistryAtExit);
     }
 
     [DebuggerStepThrough]
     [SecurityCritical]
     internal static unsafe ValueType GetValueHandleTarget()
     {
-        if (FiberHandle != null)
+        if (ValueHandle != null)
         {
-            IntPtr intPtr = new IntPtr(FiberHandle);
+            IntPtr intPtr = new IntPtr(ValueHandle);
             return (ValueType)GCHandle.FromIntPtr(intPtr);
         }
         return null;
@@ -756,8 +755,8 @@ internal partial class Module1
     [DebuggerStepThrough]
     internal static unsafe void SetValueHandleTarget(object value)
     {
-        FiberHandle = null;
-        kip(value);
+        ValueHandle = null;
+        SetLockObject(value);
     }
 
     [SecuritySafeCritical]
@@ -765,7 +764,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool HasLockObject()
     {
-        return kiq() != null;
+        return GetLockObject() != null;
     }
 
     [SecurityCritical]
@@ -775,19 +774,19 @@ internal partial class Module1
         if (!HasLockObject())
         {
             SetValueHandleTarget(new object());
-            ExitCode = 0;
+            LockScopeCount = 0;
         }
-        ExitCode = ExitCode + 1;
+        LockScopeCount = LockScopeCount + 1;
     }
 
     [DebuggerStepThrough]
     [SecurityCritical]
     internal static void ExitLockScope()
     {
-        ExitCode = ExitCode - 1;
-        if (ExitCode == 0)
+        LockScopeCount = LockScopeCount - 1;
+        if (LockScopeCount == 0)
         {
-            kir();
+            ClearLockObject();
         }
     }
 
@@ -795,14 +794,14 @@ internal partial class Module1
     [SecurityCritical]
     internal static void EnterLock()
     {
-        Monitor.Enter(kiq());
+        Monitor.Enter(GetLockObject());
     }
 
     [DebuggerStepThrough]
     [SecurityCritical]
     internal static void ExitLock()
     {
-        Monitor.Exit(kiq());
+        Monitor.Exit(GetLockObject());
     }
 
     [DebuggerStepThrough]
@@ -858,9 +857,9 @@ internal partial class Module1
         {
             IntPtr intPtr = Marshal.AllocHGlobal(256);
             void* pointer = intPtr.ToPointer();
-            fxd = (delegate*<void>*)EncodePointer(pointer);
-            fxe = fxd;
-            fxc = 32UL;
+            __onexitbegin_m = (delegate*<void>*)EncodePointer(pointer);
+            __onexitend_m = __onexitbegin_m;
+            __exit_list_size = 32UL;
             result = 1;
         }
         return result;
