@@ -167,7 +167,7 @@ internal partial class Module1
         return false;
     }
 
-    internal static unsafe void SetSimpleButtonState(Unmanaged.SimpleButton* e, [MarshalAs(UnmanagedType.U1)] bool A_0)
+    internal static unsafe void SetSimpleButtonState(Unmanaged.SimpleButton* e, [MarshalAs(UnmanagedType.U1)] bool state)
     {
     }
 

@@ -46,16 +46,16 @@ namespace Cyrofen.Painter.Framework.Win.Managed {
 		}
 
 		[HandleProcessCorruptedStateExceptions]
-		protected override void Dispose(bool A_0) {
-			if (A_0) {
+		protected override void Dispose(bool disposing) {
+			if (disposing) {
 				try {
 				}
 				finally {
-					base.Dispose(A_0);
+					base.Dispose(disposing);
 				}
 				return;
 			}
-			base.Dispose(A_0);
+			base.Dispose(disposing);
 		}
 	}
 }

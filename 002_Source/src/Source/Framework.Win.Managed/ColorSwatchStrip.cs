@@ -13,9 +13,9 @@ namespace Cyrofen.Painter.Framework.Win.Managed
        	public unsafe ColorSwatchStrip( Cyrofen.Painter.Framework.Win.Unmanaged.ColorSwatchStrip* pUnmanagedObject ) : base( (Unmanaged.Control*) pUnmanagedObject ) { }
 
         [HandleProcessCorruptedStateExceptions]
-		protected override void Dispose( [MarshalAs( UnmanagedType.U1 )]bool A_0 )
+		protected override void Dispose( [MarshalAs( UnmanagedType.U1 )]bool disposing )
 		{
-			if ( A_0 )
+			if ( disposing )
 			{
 				try
 				{

@@ -11,9 +11,9 @@ namespace Cyrofen.Painter.Framework.Win.Managed
         { }
 
         [HandleProcessCorruptedStateExceptions]
-        protected override void Dispose( [MarshalAs( UnmanagedType.U1 )]bool A_0 )
+        protected override void Dispose( [MarshalAs( UnmanagedType.U1 )]bool disposing )
         {
-            if ( A_0 )
+            if ( disposing )
             {
                 try
                 {

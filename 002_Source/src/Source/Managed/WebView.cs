@@ -21,8 +21,8 @@ namespace Cyrofen.Painter.Framework.Win.Managed
         }
 
         [HandleProcessCorruptedStateExceptions] 
-        protected override void Dispose(bool A_0) {
-            if (A_0) {
+        protected override void Dispose(bool disposing) {
+            if (disposing) {
                 try { DestroyWebView(); }
                 finally { base.Dispose(true); }
             }

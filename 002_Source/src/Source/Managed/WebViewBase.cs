@@ -45,8 +45,8 @@ namespace Cyrofen.Painter.Framework.Win.Managed {
                         this._propertyChanged = ((System.ComponentModel.PropertyChangedEventHandler)(System.Delegate.Remove(this._propertyChanged, value)));
             }
         }
-        protected virtual void raise_PropertyChanged(object value0, System.ComponentModel.PropertyChangedEventArgs value1) {
-            this._propertyChanged?.Invoke(value0, value1);
+        protected virtual void raise_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e) {
+            this._propertyChanged?.Invoke(sender, e);
         }
         
         public virtual IChildControlHost ChildControlHost {
@@ -196,8 +196,8 @@ namespace Cyrofen.Painter.Framework.Win.Managed {
             return this.mrefManagedObject;
         }
         
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0) {
-            if (A_0) {
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing) {
+            if (disposing) {
                 this.DestroyManagedObject();
             }
         }

@@ -106,10 +106,10 @@ namespace Cyrofen.Painter.Framework.Win.Managed
                     bm.UriSource = new Uri(Path.GetFullPath(imagePath));
                     bm.EndInit();
 
-                    pwma.GraphicalToolTip meta = new pwma.GraphicalToolTip();
-                    meta.ToolTipImageSource = bm;
-                    meta.ToolTipText = displayText;
-                    tooltip = meta;
+                    pwma.GraphicalToolTip toolTip = new pwma.GraphicalToolTip();
+                    toolTip.ToolTipImageSource = bm;
+                    toolTip.ToolTipText = displayText;
+                    tooltip = toolTip;
                 }
                 else if (displayText.Length > 0)
                 {

@@ -22,15 +22,15 @@ namespace Cyrofen.Painter.Framework.Win.Managed
 		public unsafe LibraryView(Cyrofen.Painter.Framework.Win.Unmanaged.LibraryView* pUnmanagedLibraryView)
 			: base(pUnmanagedLibraryView)
 		{
-			bool flag = false;
+			bool constructed = false;
 			try
 			{
 				_items = new ObservableCollection<LibraryItem>();
-				flag = true;
+				constructed = true;
 			}
 			finally
 			{
-				if (!flag)
+				if (!constructed)
 				{
 					base.Dispose(true);
 				}

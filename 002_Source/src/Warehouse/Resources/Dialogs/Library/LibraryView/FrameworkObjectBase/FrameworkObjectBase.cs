@@ -35,9 +35,9 @@ namespace Cyrofen.Painter.Framework.Win.Managed
 		public virtual event PropertyChangedEventHandler PropertyChanged;
 
 		[SpecialName]
-		protected virtual void raise_PropertyChanged(object value0, PropertyChangedEventArgs value1)
+		protected virtual void raise_PropertyChanged(object sender, PropertyChangedEventArgs e)
 		{
-			PropertyChanged?.Invoke(value0, value1);
+			PropertyChanged?.Invoke(sender, e);
 		}
 
 		public virtual IChildControlHost ChildControlHost
@@ -81,32 +81,32 @@ namespace Cyrofen.Painter.Framework.Win.Managed
 
 		protected object decodeTooltip(string tooltipStr)
 		{
-			string str = "ExtendedTooltipStyle:";
+			string prefix = "ExtendedTooltipStyle:";
 			object result = null;
-			if (tooltipStr.StartsWith(str))
+			if (tooltipStr.StartsWith(prefix))
 			{
-				string[] array = tooltipStr.Split(new char[3]
+				string[] parts = tooltipStr.Split(new char[3]
 				{
 					'{',
 					'}',
 					'\0'
 				}, StringSplitOptions.RemoveEmptyEntries);
-				string text = array.Length > 1 ? array[1] : string.Empty;
-				string text2 = array.Length > 2 ? array[2] : string.Empty;
-				if (System.IO.File.Exists(text) && text2.Length > 0)
+				string imagePath = parts.Length > 1 ? parts[1] : string.Empty;
+				string displayText = parts.Length > 2 ? parts[2] : string.Empty;
+				if (System.IO.File.Exists(imagePath) && displayText.Length > 0)
 				{
 					System.Windows.Media.Imaging.BitmapImage bitmapImage = new System.Windows.Media.Imaging.BitmapImage();
 					bitmapImage.BeginInit();
-					bitmapImage.UriSource = new Uri(System.IO.Path.GetFullPath(text));
+					bitmapImage.UriSource = new Uri(System.IO.Path.GetFullPath(imagePath));
 					bitmapImage.EndInit();
 					GraphicalToolTip graphicalToolTip = new GraphicalToolTip();
 					graphicalToolTip.ToolTipImageSource = bitmapImage;
-					graphicalToolTip.ToolTipText = text2;
+					graphicalToolTip.ToolTipText = displayText;
 					result = graphicalToolTip;
 				}
-				else if (text2.Length > 0)
+				else if (displayText.Length > 0)
 				{
-					result = text2;
+					result = displayText;
 				}
 			}
 			else
