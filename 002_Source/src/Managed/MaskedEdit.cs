@@ -26,22 +26,22 @@ namespace Cyrofen.Painter.Framework.Win.Managed
 
 		public void Focus()
 		{
-			((UIElement)this.mrefManagedObject).Focus();
+			this.mrefManagedObject.Focus();
 		}
 
 		public void Select(int start, int length)
 		{
-			((TextBox)this.mrefManagedObject).Select(start, length);
+			this.mrefManagedObject.Select(start, length);
 		}
 
 		public void ScrollToHome()
 		{
-			((TextBoxBase)this.mrefManagedObject).ScrollToHome();
+			this.mrefManagedObject.ScrollToHome();
 		}
 
 		public void ScrollToEnd()
 		{
-			((TextBoxBase)this.mrefManagedObject).ScrollToEnd();
+			this.mrefManagedObject.ScrollToEnd();
 		}
 
 		public virtual unsafe bool IsLive

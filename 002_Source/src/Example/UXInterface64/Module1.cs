@@ -515,7 +515,7 @@ internal partial class Module1
     [SecuritySafeCritical]
     internal static unsafe int ExitKeepAlive(void* cookie)
     {
-        GC.KeepAlive(2147483647);
+        GC.KeepAlive(int.MaxValue);
         return 0;
     }
 
@@ -694,8 +694,7 @@ internal partial class Module1
     [SecurityCritical]
     internal static unsafe void FreeGCHandle(HandleBlock* e)
     {
-        IntPtr intPtr = new IntPtr(*(long*)e);
-        GCHandle gchandle = (GCHandle)intPtr;
+        GCHandle gchandle = (GCHandle)new IntPtr(*(long*)e);
         gchandle.Free();
         *(long*)e = 0L;
     }
@@ -704,8 +703,7 @@ internal partial class Module1
     [DebuggerStepThrough]
     internal static unsafe HandleBlock* SetHandleTarget(HandleBlock* e, string t)
     {
-        IntPtr intPtr = new IntPtr(*(long*)e);
-        GCHandle gchandle = (GCHandle)intPtr;
+        GCHandle gchandle = (GCHandle)new IntPtr(*(long*)e);
         gchandle.Target = t;
         return e;
     }
@@ -713,10 +711,8 @@ internal partial class Module1
     [SecuritySafeCritical]
     internal static unsafe string GetHandleTarget(HandleBlock* e)
     {
-        IntPtr intPtr = new IntPtr(*(long*)e);
-        GCHandle gchandle = (GCHandle)intPtr;
-        object target = gchandle.Target;
-        return (string)target;
+        GCHandle gchandle = (GCHandle)new IntPtr(*(long*)e);
+        return (string)gchandle.Target;
     }
 
     internal static unsafe void TidyFacetRegistry(NativeLayouts._Fac_tidy_reg_t* e)
@@ -745,8 +741,7 @@ internal partial class Module1
     {
         if (ValueHandle != null)
         {
-            IntPtr intPtr = new IntPtr(ValueHandle);
-            return (ValueType)GCHandle.FromIntPtr(intPtr);
+            return (ValueType)GCHandle.FromIntPtr(new IntPtr(ValueHandle));
         }
         return null;
     }
@@ -853,11 +848,9 @@ internal partial class Module1
     internal static unsafe int _initatexit_m()
     {
         int result = 0;
-        if (BeginLockScope() == true)
+        if (BeginLockScope())
         {
-            IntPtr intPtr = Marshal.AllocHGlobal(256);
-            void* pointer = intPtr.ToPointer();
-            __onexitbegin_m = (delegate*<void>*)EncodePointer(pointer);
+            __onexitbegin_m = (delegate*<void>*)EncodePointer(Marshal.AllocHGlobal(256).ToPointer());
             __onexitend_m = __onexitbegin_m;
             __exit_list_size = 32UL;
             result = 1;
@@ -869,11 +862,9 @@ internal partial class Module1
     [DebuggerStepThrough]
     internal static unsafe int _initatexit_app_domain()
     {
-        if (BeginLockScope() == true)
+        if (BeginLockScope())
         {
-            IntPtr intPtr = Marshal.AllocHGlobal(256);
-            void* pointer = intPtr.ToPointer();
-            __onexitbegin_app_domain = (delegate*<void>*)EncodePointer(pointer);
+            __onexitbegin_app_domain = (delegate*<void>*)EncodePointer(Marshal.AllocHGlobal(256).ToPointer());
             __onexitend_app_domain = __onexitbegin_app_domain;
             __exit_list_size_app_domain = 32UL;
         }

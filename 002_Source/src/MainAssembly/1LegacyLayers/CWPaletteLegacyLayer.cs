@@ -34,7 +34,7 @@ namespace Cyrofen.Painter.Framework.Win.Managed
 		///</summary>
 		public virtual void showUI()
 		{
-			((System.Windows.UIElement)mrefManagedObject).Visibility = System.Windows.Visibility.Visible;
+			mrefManagedObject.Visibility = System.Windows.Visibility.Visible;
 		}
 
 		///<summary>
@@ -42,7 +42,7 @@ namespace Cyrofen.Painter.Framework.Win.Managed
 		///</summary>
 		public virtual void hideUI()
 		{
-			((System.Windows.UIElement)mrefManagedObject).Visibility = System.Windows.Visibility.Hidden;
+			mrefManagedObject.Visibility = System.Windows.Visibility.Hidden;
 		}
 
 		#endregion
@@ -61,7 +61,7 @@ namespace Cyrofen.Painter.Framework.Win.Managed
 		{   
 			get
 			{
-				return ((System.Windows.Media.Visual)mrefManagedObject).PointToScreen(new System.Windows.Point(0, 0));
+				return mrefManagedObject.PointToScreen(new System.Windows.Point(0, 0));
 			}
 		}
 

@@ -12,7 +12,7 @@ namespace Cyrofen.Painter.Framework.Win.Managed {
 		}
 
 		public override IChildControlHost ChildControlHost {
-			get { return (IChildControlHost) this; }
+			get { return this; }
 		}
 
 		public override void create() {

@@ -22,17 +22,17 @@ namespace Cyrofen.Painter.Framework.Win.Managed {
         
         public unsafe RecentItemViewBase(Cyrofen.Painter.Framework.Win.Unmanaged.RecentItemView* pUnmanagedFrameworkObject) {
             this.mpUnmanagedObject = pUnmanagedFrameworkObject;
-            this.mrefManagedObject = ((Cyrofen.Painter.Framework.Win.Assembly.RecentItemView)(null));
+            this.mrefManagedObject = null;
             this.mrefManagedObject = new Cyrofen.Painter.Framework.Win.Assembly.RecentItemView(this);
         }
         unsafe internal void DestroyManagedObject() {
             this.CleanupVisualTree();
-            this.mpUnmanagedObject = ((Cyrofen.Painter.Framework.Win.Unmanaged.RecentItemView*)(0));
+            this.mpUnmanagedObject = null;
             System.IDisposable _refManagedObjectDisposable = this.mrefManagedObject;
-            if ((_refManagedObjectDisposable != default(Cyrofen.Painter.Framework.Win.Assembly.RecentItemView))) {
+            if ((_refManagedObjectDisposable != null)) {
                 _refManagedObjectDisposable.Dispose();
             }
-            this.mrefManagedObject = default(Cyrofen.Painter.Framework.Win.Assembly.RecentItemView);
+            this.mrefManagedObject = null;
         }
         public virtual event System.ComponentModel.PropertyChangedEventHandler PropertyChanged
         {

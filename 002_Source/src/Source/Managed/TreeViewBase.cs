@@ -22,17 +22,17 @@ namespace Cyrofen.Painter.Framework.Win.Managed {
         
         public unsafe TreeViewBase(Cyrofen.Painter.Framework.Win.Unmanaged.TreeView* pUnmanagedFrameworkObject) {
             this.mpUnmanagedObject = pUnmanagedFrameworkObject;
-            this.mrefManagedObject = ((Cyrofen.Painter.Framework.Win.Assembly.TreeView)(null));
+            this.mrefManagedObject = null;
             this.mrefManagedObject = new Cyrofen.Painter.Framework.Win.Assembly.TreeView(this);
         }
         unsafe internal void DestroyManagedObject() {
             this.CleanupVisualTree();
-            this.mpUnmanagedObject = ((Cyrofen.Painter.Framework.Win.Unmanaged.TreeView*)(0));
+            this.mpUnmanagedObject = null;
             System.IDisposable _refManagedObjectDisposable = this.mrefManagedObject as IDisposable;
             if ((_refManagedObjectDisposable != null)) {
                 _refManagedObjectDisposable.Dispose();
             }
-            this.mrefManagedObject = ((Cyrofen.Painter.Framework.Win.Assembly.TreeView)(null));
+            this.mrefManagedObject = null;
         }
         public virtual event System.ComponentModel.PropertyChangedEventHandler PropertyChanged
         {

@@ -22,17 +22,17 @@ namespace Cyrofen.Painter.Framework.Win.Managed {
         
         public unsafe WindControlBase(Cyrofen.Painter.Framework.Win.Unmanaged.WindControl* pUnmanagedFrameworkObject) {
             this.mpUnmanagedObject = pUnmanagedFrameworkObject;
-            this.mrefManagedObject = ((Cyrofen.Painter.Framework.Win.Assembly.WindControl)(null));
+            this.mrefManagedObject = null;
             this.mrefManagedObject = new Cyrofen.Painter.Framework.Win.Assembly.WindControl(this);
         }
         unsafe internal void DestroyManagedObject() {
             this.CleanupVisualTree();
-            this.mpUnmanagedObject = ((Cyrofen.Painter.Framework.Win.Unmanaged.WindControl*)(0));
+            this.mpUnmanagedObject = null;
             System.IDisposable _refManagedObjectDisposable = this.mrefManagedObject as IDisposable;
             if ((_refManagedObjectDisposable != null)) {
                 _refManagedObjectDisposable.Dispose();
             }
-            this.mrefManagedObject = ((Cyrofen.Painter.Framework.Win.Assembly.WindControl)(null));
+            this.mrefManagedObject = null;
         }
         public virtual event System.ComponentModel.PropertyChangedEventHandler PropertyChanged
         {

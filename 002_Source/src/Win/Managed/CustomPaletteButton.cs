@@ -14,7 +14,7 @@ public class CustomPaletteButton : NativeButtonBase, ICustomPaletteButtonBridge
 
     public void invalidate()
     {
-        ((CustomPaletteButtonManagedBase)mrefManagedObject).invalidate();
+        mrefManagedObject.invalidate();
     }
 
     public override void create()
@@ -35,7 +35,7 @@ public class CustomPaletteButton : NativeButtonBase, ICustomPaletteButtonBridge
         [return: MarshalAs(UnmanagedType.U1)]
         get
         {
-            return Module1.CustomPaletteButtonIsCommandButton((Cyrofen.Painter.Framework.CustomPaletteButton*)(void*)mpUnmanagedObject);
+            return Module1.CustomPaletteButtonIsCommandButton((Cyrofen.Painter.Framework.CustomPaletteButton*)mpUnmanagedObject);
         }
     }
 
@@ -43,7 +43,7 @@ public class CustomPaletteButton : NativeButtonBase, ICustomPaletteButtonBridge
     {
         get
         {
-            return Module1.CustomPaletteButtonGetSpanSize((Cyrofen.Painter.Framework.CustomPaletteButton*)(void*)mpUnmanagedObject);
+            return Module1.CustomPaletteButtonGetSpanSize((Cyrofen.Painter.Framework.CustomPaletteButton*)mpUnmanagedObject);
         }
     }
 

@@ -25,12 +25,12 @@ public class Palette : NativePaletteBase, IChildControlHost, ICommonPalette
 
     public virtual void showUI()
     {
-        ((UIElement)mrefManagedObject).Visibility = Visibility.Visible;
+        mrefManagedObject.Visibility = Visibility.Visible;
     }
 
     public virtual void hideUI()
     {
-        ((UIElement)mrefManagedObject).Visibility = Visibility.Hidden;
+        mrefManagedObject.Visibility = Visibility.Hidden;
     }
 
     public override IChildControlHost ChildControlHost
@@ -45,8 +45,7 @@ public class Palette : NativePaletteBase, IChildControlHost, ICommonPalette
     {
         get
         {
-            Point e = new Point(0.0, 0.0);
-            return ((Visual)mrefManagedObject).PointToScreen(e);
+            return mrefManagedObject.PointToScreen(new Point(0.0, 0.0));
         }
     }
 

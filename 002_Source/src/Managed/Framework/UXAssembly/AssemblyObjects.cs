@@ -271,7 +271,7 @@ namespace Cyrofen.Painter.Framework.Win.Managed
         {
             try
             {
-                ((System.Windows.Controls.Primitives.Selector)mrefManagedObject).SelectionChanged += OnTabItemSelectionChanged;
+                mrefManagedObject.SelectionChanged += OnTabItemSelectionChanged;
             }
             catch
             {

@@ -11,7 +11,7 @@ namespace Cyrofen.Painter.Framework.Win.Managed
 			bool constructed = false;
 			try
 			{
-				((ToggleButton)mrefManagedObject).Checked += new RoutedEventHandler(RadioButton_Checked);
+				mrefManagedObject.Checked += new RoutedEventHandler(RadioButton_Checked);
 				constructed = true;
 			}
 			finally
@@ -39,12 +39,12 @@ namespace Cyrofen.Painter.Framework.Win.Managed
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool isChecked()
 		{
-			return ((ToggleButton)mrefManagedObject).IsChecked.GetValueOrDefault();
+			return mrefManagedObject.IsChecked.GetValueOrDefault();
 		}
 
 		public void setChecked([MarshalAs(UnmanagedType.U1)] bool @checked)
 		{
-			((ToggleButton)mrefManagedObject).IsChecked = @checked;
+			mrefManagedObject.IsChecked = @checked;
 		}
 	}
 }

@@ -24,7 +24,7 @@ namespace Cyrofen.Painter.Framework.Win.Managed
 		{
 			CleanupVisualTree();
 			mpUnmanagedObject = null;
-			IDisposable disposable = (object)mrefManagedObject as IDisposable;
+			IDisposable disposable = mrefManagedObject as IDisposable;
 			if (disposable != null)
 			{
 				disposable.Dispose();

@@ -103,7 +103,7 @@ namespace Cyrofen.Painter.Framework.Win.Managed
 			[return: MarshalAs(UnmanagedType.U1)]
 			get
 			{
-				return Module1.LibraryViewGetHoverFeedback((Cyrofen.Painter.Framework.LibraryView*)(void*)mpUnmanagedObject);
+				return Module1.LibraryViewGetHoverFeedback((Cyrofen.Painter.Framework.LibraryView*)mpUnmanagedObject);
 			}
 		}
 
@@ -112,7 +112,7 @@ namespace Cyrofen.Painter.Framework.Win.Managed
 			[return: MarshalAs(UnmanagedType.U1)]
 			get
 			{
-				return Module1.LibraryViewGetForceReselect((Cyrofen.Painter.Framework.LibraryView*)(void*)mpUnmanagedObject);
+				return Module1.LibraryViewGetForceReselect((Cyrofen.Painter.Framework.LibraryView*)mpUnmanagedObject);
 			}
 		}
 
@@ -136,24 +136,24 @@ namespace Cyrofen.Painter.Framework.Win.Managed
 		{
 			get
 			{
-				return Module1.LibraryViewGetSelectedIndex((Cyrofen.Painter.Framework.LibraryView*)(void*)mpUnmanagedObject, true);
+				return Module1.LibraryViewGetSelectedIndex((Cyrofen.Painter.Framework.LibraryView*)mpUnmanagedObject, true);
 			}
 		}
 
 		public virtual unsafe void notifySelectionChanged(int inIndex, [MarshalAs(UnmanagedType.U1)] bool fireEvent)
 		{
-			Module1.LibraryViewNotifySelectionChanged((Cyrofen.Painter.Framework.LibraryView*)(void*)mpUnmanagedObject, inIndex, true, fireEvent);
+			Module1.LibraryViewNotifySelectionChanged((Cyrofen.Painter.Framework.LibraryView*)mpUnmanagedObject, inIndex, true, fireEvent);
 		}
 
 		public virtual unsafe void notifyDoubleClick(int inIndex)
 		{
-			Module1.LibraryViewNotifyDoubleClick((Cyrofen.Painter.Framework.LibraryView*)(void*)mpUnmanagedObject, inIndex, true);
+			Module1.LibraryViewNotifyDoubleClick((Cyrofen.Painter.Framework.LibraryView*)mpUnmanagedObject, inIndex, true);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public virtual unsafe bool notifyCommandClick(int inIndex)
 		{
-			return Module1.LibraryViewNotifyCommandClick((Cyrofen.Painter.Framework.LibraryView*)(void*)mpUnmanagedObject, inIndex, true);
+			return Module1.LibraryViewNotifyCommandClick((Cyrofen.Painter.Framework.LibraryView*)mpUnmanagedObject, inIndex, true);
 		}
 
 		public virtual unsafe bool IsReadOnly
@@ -161,7 +161,7 @@ namespace Cyrofen.Painter.Framework.Win.Managed
 			[return: MarshalAs(UnmanagedType.U1)]
 			get
 			{
-				return Module1.LibraryViewIsReadOnly((Cyrofen.Painter.Framework.LibraryView*)(void*)mpUnmanagedObject);
+				return Module1.LibraryViewIsReadOnly((Cyrofen.Painter.Framework.LibraryView*)mpUnmanagedObject);
 			}
 		}
 
@@ -170,7 +170,7 @@ namespace Cyrofen.Painter.Framework.Win.Managed
 			[return: MarshalAs(UnmanagedType.U1)]
 			get
 			{
-				return Module1.LibraryViewSupportsCopy((Cyrofen.Painter.Framework.LibraryView*)(void*)mpUnmanagedObject);
+				return Module1.LibraryViewSupportsCopy((Cyrofen.Painter.Framework.LibraryView*)mpUnmanagedObject);
 			}
 		}
 
@@ -179,7 +179,7 @@ namespace Cyrofen.Painter.Framework.Win.Managed
 			[return: MarshalAs(UnmanagedType.U1)]
 			get
 			{
-				return Module1.LibraryViewSupportsCustomPalettes((Cyrofen.Painter.Framework.LibraryView*)(void*)mpUnmanagedObject);
+				return Module1.LibraryViewSupportsCustomPalettes((Cyrofen.Painter.Framework.LibraryView*)mpUnmanagedObject);
 			}
 		}
 

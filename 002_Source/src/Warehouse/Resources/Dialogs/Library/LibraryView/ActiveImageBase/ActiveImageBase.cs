@@ -34,8 +34,7 @@ namespace Cyrofen.Painter.Framework.Win.Managed
 		{
 			CleanupVisualTree();
 			mpUnmanagedObject = null;
-			Cyrofen.Painter.Framework.Win.Assembly.ActiveImage refManagedObject = mrefManagedObject;
-			IDisposable disposable = refManagedObject as IDisposable;
+			IDisposable disposable = mrefManagedObject as IDisposable;
 			disposable?.Dispose();
 			mrefManagedObject = null;
 		}
@@ -230,10 +229,9 @@ namespace Cyrofen.Painter.Framework.Win.Managed
 
 		private void releaseCursor()
 		{
-			Cursor refCursor = m_refCursor;
-			if (refCursor != null)
+			if (m_refCursor != null)
 			{
-				refCursor.Dispose();
+				m_refCursor.Dispose();
 				m_refCursor = null;
 			}
 		}

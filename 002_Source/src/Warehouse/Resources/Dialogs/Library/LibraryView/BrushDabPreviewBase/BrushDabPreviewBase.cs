@@ -36,8 +36,7 @@ namespace Cyrofen.Painter.Framework.Win.Managed
 		{
 			CleanupVisualTree();
 			mpUnmanagedObject = null;
-			DynamicImage refManagedObject = mrefManagedObject;
-			IDisposable disposable = refManagedObject as IDisposable;
+			IDisposable disposable = mrefManagedObject as IDisposable;
 			disposable?.Dispose();
 			mrefManagedObject = null;
 		}
@@ -255,8 +254,7 @@ namespace Cyrofen.Painter.Framework.Win.Managed
 		public override void create()
 		{
 			base.create();
-			PixelFormat format = PixelFormats.Bgra32;
-			_bitmapBuffer = new WriteableBitmap((int)Module1.BrushDabPreviewWidth, (int)Module1.BrushDabPreviewHeight, 96.0, 96.0, format, null);
+			_bitmapBuffer = new WriteableBitmap(Module1.BrushDabPreviewWidth, Module1.BrushDabPreviewHeight, 96.0, 96.0, PixelFormats.Bgra32, null);
 			mrefManagedObject.Loaded += _elementLoadedHandler;
 			mrefManagedObject.MouseDown += _mouseButtonDownHandler;
 		}

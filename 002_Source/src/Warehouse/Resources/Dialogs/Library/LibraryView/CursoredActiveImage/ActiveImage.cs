@@ -36,7 +36,7 @@ namespace Cyrofen.Painter.Framework.Win.Managed
 			get
 			{
 				ImageScaleOptions result = ImageScaleOptions.NoScaling;
-				global::ImageScaleOptions imageScaleOptions = Module1.StaticImageGetScalingMode((Cyrofen.Painter.Framework.StaticImage*)(void*)mpUnmanagedObject);
+				global::ImageScaleOptions imageScaleOptions = Module1.StaticImageGetScalingMode((Cyrofen.Painter.Framework.StaticImage*)mpUnmanagedObject);
 				if (imageScaleOptions == global::ImageScaleOptions.NoScaling)
 				{
 					result = ImageScaleOptions.NoScaling;

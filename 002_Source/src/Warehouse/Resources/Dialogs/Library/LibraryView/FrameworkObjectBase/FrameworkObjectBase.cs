@@ -26,8 +26,7 @@ namespace Cyrofen.Painter.Framework.Win.Managed
 		{
 			CleanupVisualTree();
 			mpUnmanagedObject = null;
-			Cyrofen.Painter.Framework.Win.Assembly.LibraryView refManagedObject = mrefManagedObject;
-			IDisposable disposable = refManagedObject as IDisposable;
+			IDisposable disposable = mrefManagedObject as IDisposable;
 			disposable?.Dispose();
 			mrefManagedObject = null;
 		}
