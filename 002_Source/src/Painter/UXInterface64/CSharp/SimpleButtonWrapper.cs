@@ -2,9 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
 using System.Windows;
-using corFile = System.IO.File;
-using corUri = System.Uri;
-using sysImg = System.Windows.Media.Imaging;
 namespace Cyrofen.Painter.Framework.Win.Managed
 {
 	public unsafe partial class SimpleButtonWrapper : Cyrofen.Painter.Framework.Win.Assembly.IFrameworkObjectBridge, INotifyPropertyChanged, IManagedObject, IDisposable
@@ -63,11 +60,11 @@ namespace Cyrofen.Painter.Framework.Win.Managed
 				string[] parts = tooltipStr.Split(new char[] { '{', '}', '\0' }, StringSplitOptions.RemoveEmptyEntries);
 				string imagePath = parts.Length > 1 ? parts[1] : string.Empty;
 				string text = parts.Length > 2 ? parts[2] : string.Empty;
-				if (corFile.Exists(imagePath) && text.Length > 0)
+				if (System.IO.File.Exists(imagePath) && text.Length > 0)
 				{
-					sysImg.BitmapImage image = new sysImg.BitmapImage();
+					System.Windows.Media.Imaging.BitmapImage image = new System.Windows.Media.Imaging.BitmapImage();
 					image.BeginInit();
-					image.UriSource = new corUri(System.IO.Path.GetFullPath(imagePath));
+					image.UriSource = new Uri(System.IO.Path.GetFullPath(imagePath));
 					image.EndInit();
 					Cyrofen.Painter.Framework.Win.Assembly.GraphicalToolTip toolTip = new Cyrofen.Painter.Framework.Win.Assembly.GraphicalToolTip();
 					toolTip.ToolTipImageSource = image;
