@@ -4,7 +4,7 @@ using System.Windows;
 using System.Windows.Controls.Primitives;
 namespace Cyrofen.Painter.Framework.Win.Managed
 {
-	public partial class RadioButton : FrameworkObjectBase2
+	public partial class RadioButton : RadioButtonBase
 	{
 		public unsafe RadioButton(Cyrofen.Painter.Framework.Win.Unmanaged.RadioButton* pUnmanagedObject) : base(pUnmanagedObject)
 		{

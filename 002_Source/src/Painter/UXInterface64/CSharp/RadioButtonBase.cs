@@ -4,12 +4,12 @@ using System.Runtime.InteropServices;
 using System.Windows;
 namespace Cyrofen.Painter.Framework.Win.Managed
 {
-	public unsafe class FrameworkObjectBase2 : Cyrofen.Painter.Framework.Win.Assembly.IFrameworkObjectBridge, INotifyPropertyChanged, IManagedObject, IDisposable
+	public unsafe class RadioButtonBase : Cyrofen.Painter.Framework.Win.Assembly.IFrameworkObjectBridge, INotifyPropertyChanged, IManagedObject, IDisposable
 	{
 		protected Cyrofen.Painter.Framework.Win.Unmanaged.RadioButton* mpUnmanagedObject;
 		protected Cyrofen.Painter.Framework.Win.Assembly.RadioButton mrefManagedObject;
 
-		public FrameworkObjectBase2(Cyrofen.Painter.Framework.Win.Unmanaged.RadioButton* pUnmanagedFrameworkObject)
+		public RadioButtonBase(Cyrofen.Painter.Framework.Win.Unmanaged.RadioButton* pUnmanagedFrameworkObject)
 		{
 			mpUnmanagedObject = pUnmanagedFrameworkObject;
 			mrefManagedObject = new Cyrofen.Painter.Framework.Win.Assembly.RadioButton(this);
