@@ -1,8 +1,5 @@
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
-using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Controls.Primitives;
 using Cyrofen.Painter.Framework;
 using Cyrofen.Painter.Framework.Win.Assembly;
 using Cyrofen.Painter.Framework.Win.Unmanaged;

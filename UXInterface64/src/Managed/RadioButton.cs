@@ -1,7 +1,6 @@
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 using System.Windows;
-using System.Windows.Controls.Primitives;
 namespace Cyrofen.Painter.Framework.Win.Managed
 {
 	public partial class RadioButton : RadioButtonBase
